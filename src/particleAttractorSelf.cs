@@ -1,0 +1,41 @@
+using UnityEngine;
+[RequireComponent(typeof(ParticleSystem))]
+public class particleAttractorSelf : MonoBehaviour {
+
+    private ParticleSystem ps;
+    private ParticleSystem.Particle[] m_Particles;
+
+    int numParticlesAlive;
+
+    public float speed = 5f;
+
+    void Start()
+    {
+
+        ps = GetComponent<ParticleSystem>();
+
+        var selfTransform = GetComponent<Transform>();
+        if (!selfTransform)
+        {
+            GetComponent<Transform>();
+        }
+
+    }
+
+    void Update()
+    {
+        m_Particles = new ParticleSystem.Particle[ps.main.maxParticles];
+        numParticlesAlive = ps.GetParticles(m_Particles);
+        float move = speed * Time.deltaTime;
+        for (int i = 0; i < numParticlesAlive; i++)
+        {
+            // Each particle bends toward the particle in the next slot, wrapping to slot 0 after
+            // the last array slot, so no target Transform is needed.
+            m_Particles[i].position = Vector3.SlerpUnclamped(m_Particles[i].position, m_Particles[(i + 1) % m_Particles.Length].position, move);
+
+        }
+
+        ps.SetParticles(m_Particles, numParticlesAlive);
+
+    }
+}
