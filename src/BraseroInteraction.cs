@@ -1,7 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
+using TMPro;
 
 /// <summary>
 /// A lit brazier relights the player's torch. An unlit one lights only if the torch is both lit and
@@ -14,12 +14,12 @@ public class BraseroInteraction : InteractionClasse
     public bool allumer;
     AudioSource audiosource;
 
-    public Text dialogueText;
+    public TMP_Text dialogueText;
     public string key;
 
     void Start()
     {
-        dialogueText = GameObject.FindGameObjectWithTag("Canvas").transform.Find("DialoguePanel").GetComponent<Text>();
+        dialogueText = GameObject.FindGameObjectWithTag("Canvas").transform.Find("DialoguePanel").GetComponent<TMP_Text>();
         textToucheDinteraction = LocalizationManager.instance.GetLocalizedValue(keyInteraction);
         objectName = LocalizationManager.instance.GetLocalizedValue(keyName);
 

@@ -426,7 +426,7 @@ public class BroganAI : EnemyClasse
     {
         dialogueText.color = new Color(1f, 0.5f, 0f);
         dialogueText.CrossFadeAlpha(1, 0, false);
-        dialogueText.text = LocalizationManager.instance.GetLocalizedValue(keyTalkImpact);
+        dialogueText.text = LocalizationManager.instance.GetLocalizedValue(keyTalkDeath);
         dialogueText.CrossFadeAlpha(0, 3, false);
         _level9Manager.EventTerminer();
         lightningPS.SetActive(false);

@@ -35,7 +35,7 @@ public class InteractionFlammeDeVie : InteractionClasse
 
 
         GameObject flammeFX = Instantiate(FX_flammeDestroy, transform.position, Quaternion.identity);
-        FX_flammeDestroy.SetActive(true);
+        flammeFX.SetActive(true);
         Destroy(gameObject);
 
 

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
+using TMPro;
 
 /// <summary>
 /// Door that stays locked until objetRequis is used once; after that every interaction toggles
@@ -26,12 +26,12 @@ public class InteractionGeoleMinotaure : InteractionClasse
 	public AudioClip openSound;
 	public AudioClip chocSound;
 
-	[Header("Dialogue")] public Text dialogueText;
+	[Header("Dialogue")] public TMP_Text dialogueText;
 	public string key;
 
 	private void Start()
 	{
-		dialogueText = GameObject.FindGameObjectWithTag("Canvas").transform.Find("DialoguePanel").GetComponent<Text>();
+		dialogueText = GameObject.FindGameObjectWithTag("Canvas").transform.Find("DialoguePanel").GetComponent<TMP_Text>();
 		textToucheDinteraction=LocalizationManager.instance.GetLocalizedValue(keyInteraction);
 		objectName= LocalizationManager.instance.GetLocalizedValue(keyName);
 		

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
+using TMPro;
 
 public class InteractionPorteSansPoigne : InteractionClasse
 {
@@ -12,13 +12,13 @@ public class InteractionPorteSansPoigne : InteractionClasse
 	public AudioClip soundPoigner;
 	public AudioClip soundOuverture;
 	
-	[Header("Dialogue")] public Text dialogueText;
+	[Header("Dialogue")] public TMP_Text dialogueText;
 	public string key = "Interaction_manque_objet";
 	
 	private void Start()
 	{
 		// Does not set textToucheDinteraction or objectName, unlike the other interaction scripts.
-		dialogueText = GameObject.FindGameObjectWithTag("Canvas").transform.Find("DialoguePanel").GetComponent<Text>();
+		dialogueText = GameObject.FindGameObjectWithTag("Canvas").transform.Find("DialoguePanel").GetComponent<TMP_Text>();
 	}
 
 	public override void Interaction()

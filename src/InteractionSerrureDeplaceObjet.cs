@@ -1,5 +1,5 @@
 using UnityEngine;
-using UnityEngine.UI;
+using TMPro;
 
 /// <summary>
 /// A lock that, when opened, moves a linked object, and can also destroy or spawn others.
@@ -11,12 +11,12 @@ public class InteractionSerrureDeplaceObjet : InteractionClasse
     public GameObject objetAdetruire;
     public InteractionDeplacer objetAdeplacer;
 
-    public Text dialogueText;
+    public TMP_Text dialogueText;
     public string key;
 
     void Start()
     {
-        dialogueText = GameObject.FindGameObjectWithTag("Canvas").transform.Find("DialoguePanel").GetComponent<Text>();
+        dialogueText = GameObject.FindGameObjectWithTag("Canvas").transform.Find("DialoguePanel").GetComponent<TMP_Text>();
         textToucheDinteraction = LocalizationManager.instance.GetLocalizedValue(keyInteraction);
         objectName = LocalizationManager.instance.GetLocalizedValue(keyName);
     }

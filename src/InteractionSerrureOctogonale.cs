@@ -1,5 +1,5 @@
 using UnityEngine;
-using UnityEngine.UI;
+using TMPro;
 
 /// <summary>
 /// An item-locked lock that moves a linked object when opened with the required item.
@@ -10,14 +10,14 @@ public class InteractionSerrureOctogonale : InteractionClasse
     public GameObject objetAspawn;
     public InteractionDeplacer objetAdeplacer;
 
-    public Text dialogueText;
+    public TMP_Text dialogueText;
     public string key;
 
 
     // Start is called before the first frame update
     void Start()
     {
-        dialogueText = GameObject.FindGameObjectWithTag("Canvas").transform.Find("DialoguePanel").GetComponent<Text>();
+        dialogueText = GameObject.FindGameObjectWithTag("Canvas").transform.Find("DialoguePanel").GetComponent<TMP_Text>();
         textToucheDinteraction = LocalizationManager.instance.GetLocalizedValue(keyInteraction);
         objectName = LocalizationManager.instance.GetLocalizedValue(keyName);
     }

@@ -109,6 +109,7 @@ public class PlayerStats : MonoBehaviour
     public void RegenHealth()
     {
         healthPoint = maxHealthPoint;
+        playerDead = false;
         UpdateFlammeUI();
     }
 

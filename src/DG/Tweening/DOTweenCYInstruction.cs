@@ -1,12 +1,9 @@
 using DG.Tweening.Core;
-using DG.Tweening.Core.Enums;
-using DG.Tweening.Core.Easing;
 using DG.Tweening.Plugins.Options;
 using UnityEngine;
 using UnityEngine.Serialization;
 using UnityEngine.UI;
 using DG.Tweening.Plugins.Core.PathCore;
-using DG.Tweening.Plugins;
 using Path = DG.Tweening.Plugins.Core.PathCore.Path;
 using Component = UnityEngine.Component;
 

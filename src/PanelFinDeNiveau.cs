@@ -1,0 +1,30 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+/// <summary>
+/// End-of-level panel. FinDeNiveau and the bis scripts pass it nextLevel and indexClearedLevel;
+/// its save buttons record the level, save and load nextLevel.
+/// </summary>
+public class PanelFinDeNiveau : MonoBehaviour
+{
+    public string nextLevel;
+    public int indexClearedLevel;
+
+    // boutonSaveLevel
+    public void SaveLevel()
+    {
+        PlayerData _playerData = GameObject.Find("LocalizationManager").GetComponent<PlayerData>();
+        _playerData.clearedLevels[indexClearedLevel] = true;
+        GameObject.FindGameObjectWithTag("Player").GetComponent<SaveAndLoadSystem>().Save();
+        SceneManager.LoadScene(nextLevel);
+    }
+
+    // boutonSaveLevelBis
+    public void SaveLevelBis()
+    {
+        PlayerData _playerData = GameObject.Find("LocalizationManager").GetComponent<PlayerData>();
+        _playerData.SL_niveauBisTerminer[indexClearedLevel] = true;
+        GameObject.FindGameObjectWithTag("Player").GetComponent<SaveAndLoadSystem>().Save();
+        SceneManager.LoadScene(nextLevel);
+    }
+}
