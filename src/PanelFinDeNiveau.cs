@@ -3,7 +3,7 @@ using UnityEngine.SceneManagement;
 
 /// <summary>
 /// End-of-level panel. FinDeNiveau and the bis scripts pass it nextLevel and indexClearedLevel;
-/// its save buttons record the level, save and load nextLevel.
+/// its save buttons record the level and the weapon state, save and load nextLevel.
 /// </summary>
 public class PanelFinDeNiveau : MonoBehaviour
 {
@@ -15,6 +15,7 @@ public class PanelFinDeNiveau : MonoBehaviour
     {
         PlayerData _playerData = GameObject.Find("LocalizationManager").GetComponent<PlayerData>();
         _playerData.clearedLevels[indexClearedLevel] = true;
+        GameObject.FindGameObjectWithTag("Player").GetComponentInChildren<PlayerArms>().EnvoiDesDonneeAsave();
         GameObject.FindGameObjectWithTag("Player").GetComponent<SaveAndLoadSystem>().Save();
         SceneManager.LoadScene(nextLevel);
     }
@@ -24,6 +25,7 @@ public class PanelFinDeNiveau : MonoBehaviour
     {
         PlayerData _playerData = GameObject.Find("LocalizationManager").GetComponent<PlayerData>();
         _playerData.SL_niveauBisTerminer[indexClearedLevel] = true;
+        GameObject.FindGameObjectWithTag("Player").GetComponentInChildren<PlayerArms>().EnvoiDesDonneeAsave();
         GameObject.FindGameObjectWithTag("Player").GetComponent<SaveAndLoadSystem>().Save();
         SceneManager.LoadScene(nextLevel);
     }
