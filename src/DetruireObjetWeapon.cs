@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-public class DetruireObjetWeapon : MonoBehaviour
+public class DetruireObjetWeapon : GemmeDestructibleClasse
 {
     public int objectHealth;
     public AudioSource audioComponent;
@@ -32,7 +32,7 @@ public class DetruireObjetWeapon : MonoBehaviour
     /// A hit counts only while vulnerable. Death happens only when health reaches exactly 0. On a
     /// non-fatal hit, vulnerable is cleared and must be set again elsewhere.
     /// </summary>
-    public void ObjectTakeDamage()
+    public override void TakeDamage()
     {
         Debug.Log(vulnerable);
         if (vulnerable)

@@ -51,6 +51,7 @@ public class EnemyMageAI : EnemyClasse
 
     void Start()
     {
+        _playerTarget = GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerStats>();
         // LocalizationManager.instance must already exist when Start runs.
         enemyName = LocalizationManager.instance.GetLocalizedValue(keyName);
         isAlive = true;
