@@ -161,6 +161,7 @@ public class Level3Manager : MonoBehaviour
         enemySpawner3.EnemySpawn();
         enemySpawner4.EnemySpawn();
         enemySpawner5.EnemySpawn();
+        finalCreebToKill = enemyList.Count;
 
         // Reopens the portcullis that StartEvent closed.
         bossHerse.Interaction();

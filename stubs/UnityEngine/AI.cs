@@ -30,7 +30,7 @@ namespace UnityEngine.AI
             Vector3 d = Plat(_destination - transform.position);
             float reste = d.magnitude - stoppingDistance;
             if (reste <= 0f) return;
-            transform.position += d.normalized * System.Math.Min(speed * dt, reste);
+            transform.position += d.normalized * System.Math.Min(speed * dt, d.magnitude);
             transform.rotation = Quaternion.LookRotation(d, Vector3.up);
         }
     }

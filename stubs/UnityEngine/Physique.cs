@@ -208,7 +208,8 @@ namespace UnityEngine
                 Message(b.gameObject, "OnTriggerExit", a);
             }
             contacts.Clear();
-            contacts.UnionWith(maintenant);
+            // A collider switched off during the step keeps no contact: switched on again, it enters again.
+            foreach ((Collider a, Collider b) in maintenant) if (a.Actif && b.Actif) contacts.Add((a, b));
         }
 
         private static void Message(GameObject g, string nom, object argument)
