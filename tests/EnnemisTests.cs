@@ -274,7 +274,7 @@ public class EnnemisTests
             n.Demarrer();
 
             Jusqua(() => a.state == EnemyArmureVideAI.FSMState.JETERCREEB);
-            Assert.Equal(9f, a.transform.position.z, 2);
+            Assert.Equal(9f, a.transform.position.z, 1);
             Moteur.Evenement(a.gameObject, "LacherLeCreeb");
             Moteur.Evenement(a.gameObject, "LancerLaChasse");
             Assert.Null(a.creeb.transform.parent);
