@@ -132,6 +132,7 @@ public class Niveau
         GameObject p = Moteur.Prefab("Player");
         p.tag = "Player";
         p.AddComponent<CharacterController>();
+        p.AddComponent<Rigidbody>();
         p.AddComponent<AudioSource>();
         p.AddComponent<SaveAndLoadSystem>();
 

@@ -104,6 +104,22 @@ public class HommeGolemAI : EnemyClasse
 		playerToucher = true;
 	}
 
+    void ActiveDamageTrigger()
+    {
+        playerToucher = false;
+        damageTriggerDroit.enabled = true;
+    }
+
+    public void ApplyDamage()
+    {
+        if (playerToucher)
+        {
+            playerToucher = false;
+            damageTriggerDroit.enabled = false;
+            _playerTarget.TakeDamage();
+        }
+    }
+
 
     public void Idle()
     {

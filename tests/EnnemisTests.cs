@@ -246,12 +246,10 @@ public class EnnemisTests
             Assert.Equal(new Vector3(0, 0, 10), g.transform.position);
 
             manager.ReleaseGolemSpotA();
-            Jusqua(() => Etat(g).StartsWith("ATTACK"));
-            Assert.True(Distance(g, n) < 2.2f);
-            Moteur.Evenement(g.gameObject, "FinDattack");
+            Assaut(n, g);
+            Assert.Equal(2, n.playerStats.healthPoint);
             Assert.Equal(HommeGolemAI.FSMHommeGolemState.GARDE, g.hommeGolemState);
 
-            Frapper(n);
             Frapper(n);
             Moteur.Frame();
             Assert.False(g.GetComponent<CapsuleCollider>().enabled);

@@ -5,14 +5,6 @@ using Xunit;
 
 public class PiegesTests
 {
-    /// <summary>The level with its player; the traps push the player's Rigidbody, so the prefab carries one.</summary>
-    static Niveau Construire()
-    {
-        Niveau n = Niveau.Construire();
-        n.joueurPrefab.AddComponent<Rigidbody>();
-        return n;
-    }
-
     static GameObject Boite(string nom, Vector3 position, Vector3 taille, bool trigger, string tag = "Untagged")
     {
         GameObject g = Niveau.Objet(nom, position, null, tag);
@@ -48,7 +40,7 @@ public class PiegesTests
     [Fact]
     public void J28_les_pointes_se_levent_et_blessent_tant_que_le_joueur_reste_dessus()
     {
-        Niveau n = Construire();
+        Niveau n = Niveau.Construire();
         GameObject declencheur = Boite("DeclencheurPointes", new Vector3(0, 1, 3), new Vector3(4, 2, 1), true);
         DeclancheurPiegePointes dp = declencheur.AddComponent<DeclancheurPiegePointes>();
         dp.piegeAanimer = Niveau.Objet("Pointes", new Vector3(0, 0, 6));
@@ -77,7 +69,7 @@ public class PiegesTests
     [Fact]
     public void J28_le_rouleau_a_pointes_roule_une_fois_et_renverse_le_joueur()
     {
-        Niveau n = Construire();
+        Niveau n = Niveau.Construire();
         GameObject declencheur = Boite("DeclencheurRouleau", new Vector3(0, 1, 3), new Vector3(4, 2, 1), true);
         DeclancheurPiegeRouleauPointes dr = declencheur.AddComponent<DeclancheurPiegeRouleauPointes>();
         dr.audioComponent = declencheur.AddComponent<AudioSource>();
@@ -115,7 +107,7 @@ public class PiegesTests
     [Fact]
     public void J28_le_sol_a_pointes_leve_les_rangees_piegees_puis_se_rearme()
     {
-        Niveau n = Construire();
+        Niveau n = Niveau.Construire();
         DeclancheurPiegeSolPointes sol = Boite("DeclencheurSol", new Vector3(0, 1, 3), new Vector3(6, 2, 1), true).AddComponent<DeclancheurPiegeSolPointes>();
         InteractionDeplacer gauche = sol._pointesGauche = Deplacer("PointesGauche", new Vector3(-2, -1, 6), new Vector3(-2, 0, 6));
         InteractionDeplacer centre = sol._pointesCentre = Deplacer("PointesCentre", new Vector3(0, -1, 6), new Vector3(0, 0, 6));
@@ -147,7 +139,7 @@ public class PiegesTests
     [Fact]
     public void J28_les_scies_tournent_six_secondes_et_blessent_a_chaque_contact()
     {
-        Niveau n = Construire();
+        Niveau n = Niveau.Construire();
         GameObject declencheur = Boite("DeclencheurScies", new Vector3(0, 1, 3), new Vector3(4, 2, 1), true);
         TriggerDeclancheurPiegeScieTournante ts = declencheur.AddComponent<TriggerDeclancheurPiegeScieTournante>();
         InteractionDeplacer logement1 = Deplacer("Logement1", new Vector3(-3, 1, 6), new Vector3(-1, 1, 6));
@@ -188,7 +180,7 @@ public class PiegesTests
     [Fact]
     public void J28_la_boite_a_degats_se_rearme_et_la_zone_fige_le_joueur()
     {
-        Niveau n = Construire();
+        Niveau n = Niveau.Construire();
         Boite("ZonePiege", new Vector3(0, 1, 6), new Vector3(4, 2, 4), true).AddComponent<PiegeTrigger>();
         GameObject boite = Boite("BoiteDegats", new Vector3(0, 1, 6), new Vector3(2, 2, 2), true);
         boite.AddComponent<PiegeDamageTrigger>();
@@ -226,7 +218,7 @@ public class PiegesTests
     [Fact]
     public void J28_la_zone_mortelle_tue_le_joueur_et_detruit_les_pieges()
     {
-        Niveau n = Construire();
+        Niveau n = Niveau.Construire();
         GameObject zone = Boite("ZoneMortelle", new Vector3(0, 1, 6), new Vector3(4, 2, 2), true);
         zone.AddComponent<TriggerMortInstantane>().level7 = true;
         GameObject boule = Boite("Boule", new Vector3(0, 1, 12), Vector3.one, false, "Piege");
@@ -249,7 +241,7 @@ public class PiegesTests
     [Fact]
     public void J28_la_grille_tombe_et_trois_creebs_chassent_le_joueur()
     {
-        Niveau n = Construire();
+        Niveau n = Niveau.Construire();
         GameObject declencheur = Boite("DeclencheurCreebs", new Vector3(0, 1, 3), new Vector3(4, 2, 1), true);
         PiegeSpawnCreebs piege = declencheur.AddComponent<PiegeSpawnCreebs>();
         piege.grilleRB = Niveau.Objet("Grille", new Vector3(0, 3, 1)).AddComponent<Rigidbody>();
@@ -294,7 +286,7 @@ public class PiegesTests
     [Fact]
     public void J28_les_objets_tombent_sonnent_et_apparaissent_une_fois()
     {
-        Niveau n = Construire();
+        Niveau n = Niveau.Construire();
         GameObject planche = Boite("Planche", new Vector3(0, 0, 5), new Vector3(2, 0.2f, 2), false);
         planche.AddComponent<Rigidbody>();
         planche.AddComponent<AddForceObject>().pourPlayer = true;
@@ -353,7 +345,7 @@ public class PiegesTests
     [Fact]
     public void J28_les_boules_de_feu_blessent_le_joueur_et_meurent_sur_les_murs()
     {
-        Niveau n = Construire();
+        Niveau n = Niveau.Construire();
         GameObject prefab = Moteur.Prefab("BouleDeFeu");
         Niveau.Boite(prefab, new Vector3(0.5f, 0.5f, 0.5f), false);
         prefab.AddComponent<Rigidbody>();
@@ -398,7 +390,7 @@ public class PiegesTests
     [Fact]
     public void J29_une_boule_fait_echouer_l_epreuve_et_le_sommet_la_reussit()
     {
-        Niveau n = Construire();
+        Niveau n = Niveau.Construire();
         GameObject zone = Boite("EpreuveBoules", new Vector3(0, 1, 13), new Vector3(4, 4, 16), true);
         PiegeBouleLev5DeclencheurTrigger epreuve = zone.AddComponent<PiegeBouleLev5DeclencheurTrigger>();
         InteractionDeplacer herse = Deplacer("Herse", new Vector3(0, 1, 22), new Vector3(0, 4, 22));
