@@ -40,7 +40,6 @@ public class Level7BisManager : MonoBehaviour
         // when the timer runs out, e.g. 120 s over 10 points gives a hit every 12 s.
         float time = missionTimer / _playerData.SL_maxHealthPoint;
         timeWaitDamage = time;
-        StartEvent();
     }
 
     // Update is called once per frame

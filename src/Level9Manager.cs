@@ -1,5 +1,4 @@
 using UnityEngine;
-using TMPro;
 
 /// <summary>
 /// Level 9: holds the player still during Panthera's cutscene, then wakes Brogan; sends an elite
@@ -12,14 +11,12 @@ public class Level9Manager : MonoBehaviour
     public GameObject elitePrefab;
     public GameObject eliteSpawnPoint;
     public InteractionDeplacer herseSortie;
-    public TMP_Text dialogueText;
-    public string keyFin;
 
     void Start()
     {
-        dialogueText = GameObject.FindGameObjectWithTag("Canvas").transform.Find("DialoguePanel").GetComponent<TMP_Text>();
-        // The player is spawned by GameManager, which must have started first. Brogan stays
-        // inactive in the scene until the cutscene ends.
+        // The player is spawned by GameManager, which must have started first. Brogan stands in
+        // the scene during the cutscene, his eyes lit by Panthera, with BroganAI disabled until it
+        // ends.
         _fpsController = GameObject.FindGameObjectWithTag("Player").GetComponent<FPScontroller>();
         _fpsController.immobiliser = true;
     }
@@ -27,7 +24,7 @@ public class Level9Manager : MonoBehaviour
     public void EndCinematic()
     {
         _fpsController.immobiliser = false;
-        _broganAI.gameObject.SetActive(true);
+        _broganAI.enabled = true;
     }
 
     public void SpawnElite()
@@ -38,10 +35,7 @@ public class Level9Manager : MonoBehaviour
     public void EventTerminer()
     {
         Debug.Log("event terminer");
+        // The end line is Brogan's death line, shown by BroganAI.Death just before this call.
         herseSortie.Interaction();
-        dialogueText.color = new Color(1, 0.5f, 0);
-        dialogueText.CrossFadeAlpha(1, 0.0f, false);
-        dialogueText.text = LocalizationManager.instance.GetLocalizedValue(keyFin);
-        dialogueText.CrossFadeAlpha(0, 8.0f, false);
     }
 }

@@ -29,9 +29,9 @@ public class particleAttractorSelf : MonoBehaviour {
         float move = speed * Time.deltaTime;
         for (int i = 0; i < numParticlesAlive; i++)
         {
-            // Each particle bends toward the particle in the next slot, wrapping to slot 0 after
-            // the last array slot, so no target Transform is needed.
-            m_Particles[i].position = Vector3.SlerpUnclamped(m_Particles[i].position, m_Particles[(i + 1) % m_Particles.Length].position, move);
+            // Each particle bends toward the next live particle, the last one toward the first, so
+            // no target Transform is needed.
+            m_Particles[i].position = Vector3.SlerpUnclamped(m_Particles[i].position, m_Particles[(i + 1) % numParticlesAlive].position, move);
 
         }
 
