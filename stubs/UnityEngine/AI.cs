@@ -7,7 +7,6 @@ namespace UnityEngine.AI
         public float stoppingDistance;
         public float baseOffset;
         public bool pathPending;
-        public bool isStopped;
         private Vector3 _destination;
         private bool aDestination;
 
@@ -26,7 +25,7 @@ namespace UnityEngine.AI
 
         internal void Avancer(float dt)
         {
-            if (!enabled || !aDestination || isStopped) return;
+            if (!enabled || !aDestination) return;
             Vector3 d = Plat(_destination - transform.position);
             float reste = d.magnitude - stoppingDistance;
             if (reste <= 0f) return;

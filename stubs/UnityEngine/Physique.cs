@@ -67,11 +67,11 @@ namespace UnityEngine
     {
         public Vector3 velocity;
         public bool isKinematic;
-        public float mass = 1f;
 
+        /// <summary>Unity's default force mode over one physics step of 0.02 s, for a mass of 1.</summary>
         public void AddForce(Vector3 force)
         {
-            if (!isKinematic) velocity += force * (0.02f / mass);
+            if (!isKinematic) velocity += force * 0.02f;
         }
     }
 
@@ -85,9 +85,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider;
-        public float distance;
-        public Vector3 point;
-        public Transform transform { get { return collider.transform; } }
     }
 
     public static class Physics
@@ -116,8 +113,6 @@ namespace UnityEngine
                 {
                     meilleure = t;
                     hit.collider = c;
-                    hit.distance = t;
-                    hit.point = origine + dir * t;
                 }
             }
             return hit.collider != null;
