@@ -172,7 +172,6 @@ namespace UnityEngine
 
         internal static void Desactiver(GameObject g)
         {
-            if (!g.activeSelf && g.activeInHierarchy) return;
             foreach (Component c in g.composants.ToArray())
             {
                 if (c is Behaviour b && b.activeAppelee) AppelerOnDisable(b);
@@ -347,9 +346,8 @@ namespace UnityEngine
         {
             if (source is Behaviour b) ((Behaviour)cible).enabled = b.enabled;
             Assembly moteur = typeof(Moteur).Assembly;
-            for (Type t = source.GetType(); t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
+            for (Type t = source.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
             {
-                if (t == typeof(MonoBehaviour)) break;
                 bool duMoteur = t.Assembly == moteur;
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly))
                 {
