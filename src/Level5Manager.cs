@@ -118,6 +118,7 @@ public class Level5Manager : MonoBehaviour
     #region Level 2
     public void LaunchBossEvent()
     {
+        intro1Passer = true;
         GameObject player = GameObject.FindGameObjectWithTag("Player");
         playerLight = player.transform.Find("PlayerPointLight").gameObject;
         _playerStats = player.GetComponent<PlayerStats>();
@@ -129,6 +130,7 @@ public class Level5Manager : MonoBehaviour
 
     public void LaunchBossEvent2()
     {
+        intro2Passer = true;
         StartCoroutine(BossPhase2());
     }
 

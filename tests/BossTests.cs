@@ -68,7 +68,9 @@ public class BossTests
         m.keyFin = "Note_texte";
         m.herseBoss1 = Herse("HerseBoss1", new Vector3(-5, 0, 20));
         m.herseBoss2 = Herse("HerseBoss2", new Vector3(5, 0, 20));
-        m.triggerBoss = Niveau.Objet("TriggerBoss", new Vector3(0, 1, 15));
+        DeclencheurBossLevel7 d = NiveauxTests.Declencheur<DeclencheurBossLevel7>(new Vector3(0, 1, 15));
+        d._level7Manager = m;
+        m.triggerBoss = d.gameObject;
         m.wpResetEvent = Niveau.Objet("WpResetEvent", new Vector3(0, 1, 40));
         m.bossGolemSpawnerListe.Add(Eteint("SpawnerGolemBoss"));
         HommeGolemAI golem = Ennemi<HommeGolemAI>(Niveau.Objet("HommeGolemD", new Vector3(20, 1, 30)));
@@ -84,8 +86,8 @@ public class BossTests
         y._herse2Wp0 = Herse("Herse2Wp0", new Vector3(15, 0, 35));
         n.Demarrer();
 
-        Moteur.Evenement(m.gameObject, "StartBossEvent");
-        m.triggerBoss.SetActive(false);
+        NiveauxTests.Entrer(n, d.transform);
+        Assert.False(m.triggerBoss.activeSelf);
         Assert.True(m.bossGolemSpawnerListe[0].activeSelf);
         Assert.Equal(Entree, Dialogue());
         Moteur.Attendre(5.1f);
@@ -107,6 +109,7 @@ public class BossTests
         Moteur.Attendre(3f);
         Assert.Equal(YseldaAI.FSMYseldaState.TP, y.yseldaState);
 
+        n.gameManager.portailAmeActif = true;
         for (int i = 0; i < 3; i++) n.playerStats.TakeDamage();
         Moteur.Attendre(1.5f);
         Assert.Equal(YseldaAI.FSMYseldaState.INTRO, y.yseldaState);
@@ -116,7 +119,7 @@ public class BossTests
         Assert.False(m.herseBoss1.ouvert);
 
         Moteur.Evenement(n.joueur, "RegenHealth");
-        Moteur.Evenement(m.gameObject, "RepriseEvent");
+        NiveauxTests.Entrer(n, d.transform);
         Moteur.Attendre(0.3f);
         Assert.Equal(YseldaAI.FSMYseldaState.IDLE, y.yseldaState);
         Assert.Equal(HommeGolemAI.FSMHommeGolemState.CHASE, golem.hommeGolemState);
@@ -414,9 +417,13 @@ public class BossTests
                 p.fireBallArray[i] = Niveau.Objet("InvokFireball", new Vector3(10 * i - 15, 3, 70)).AddComponent<InvokFireball>();
                 p.fireBallArray[i].fireball = boule;
             }
+            DeclencheurSalleLevel10 salle1 = NiveauxTests.Declencheur<DeclencheurSalleLevel10>(new Vector3(0, 1, 10));
+            DeclencheurSalleLevel10 salleBoss = NiveauxTests.Declencheur<DeclencheurSalleLevel10>(new Vector3(0, 1, 42));
+            salle1._level10Manager = salleBoss._level10Manager = m;
+            salle1.salle = 1;
             n.Demarrer();
 
-            Moteur.Evenement(n.gameManagerObjet, "StartEventSalle1");
+            NiveauxTests.Entrer(n, salle1.transform);
             Assert.Equal(Entree, Dialogue());
             Moteur.Attendre(10.1f);
             Assert.True(m.porteEntreeSalle1.ouvert);
@@ -429,7 +436,7 @@ public class BossTests
             Assert.Equal("Interactif", m.porteEntreeSalle1.tag);
             Assert.Equal("Interactif", m.porteSortieSalle1.tag);
 
-            Moteur.Evenement(n.gameManagerObjet, "StartEventBoss");
+            NiveauxTests.Entrer(n, salleBoss.transform);
             Assert.True(n.fpsController.immobiliser);
             Assert.False(m.playerCanvas.enabled);
             Assert.True(m.cameraCin.activeSelf && m.dialogueCanvas.activeSelf);

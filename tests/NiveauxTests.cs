@@ -63,6 +63,23 @@ public class NiveauxTests
         while (!n.playerStats.playerDead) n.playerStats.TakeDamage();
     }
 
+    /// <summary>The player stands 1.5 before the trigger and walks into it.</summary>
+    internal static void Entrer(Niveau n, Transform declencheur)
+    {
+        n.joueur.transform.position = declencheur.position + Vector3.back * 1.5f;
+        Moteur.Appuyer(KeyCode.Z);
+        Moteur.Attendre(0.3f);
+        Moteur.Relacher(KeyCode.Z);
+    }
+
+    /// <summary>A trigger box across the way, with its script.</summary>
+    internal static T Declencheur<T>(Vector3 position) where T : Component
+    {
+        GameObject g = Niveau.Objet(typeof(T).Name, position);
+        Niveau.Boite(g, new Vector3(4, 4, 1), true);
+        return g.AddComponent<T>();
+    }
+
     static Level2Manager Niveau2(out Niveau n)
     {
         n = Niveau.Construire();
@@ -73,7 +90,9 @@ public class NiveauxTests
         l2.cameraCineEldric = Inactif("CameraCineEldric");
         l2.playerCanvas = n.canvas.GetComponent<Canvas>();
         l2.bossHerse = Herse("Herse", 0);
-        l2.triggerBoss = Niveau.Objet("TriggerBoss", new Vector3(0, 1, 2));
+        DeclencheurBossLevel2 d = Declencheur<DeclencheurBossLevel2>(new Vector3(0, 1, 2));
+        d._level2Manager = l2;
+        l2.triggerBoss = d.gameObject;
         l2.dialKeyBossEvent1 = "Dialogue_entree";
         l2.dialKeyBossEvent2 = "Note_texte";
 
@@ -100,8 +119,7 @@ public class NiveauxTests
         CapitaineAI eldric = l2._capitaineAI;
         Assert.Equal(CapitaineAI.FSMcaptState.PROVOCATION, eldric.captState);
 
-        l2.StartEventEldric();
-        Moteur.Frame();
+        Entrer(n, l2.triggerBoss.transform);
         Assert.False(l2.triggerBoss.activeSelf);
         Assert.False(l2.playerCanvas.enabled);
         Assert.True(l2.cameraCineEldric.activeSelf);
@@ -141,9 +159,10 @@ public class NiveauxTests
     {
         Level2Manager l2 = Niveau2(out Niveau n);
         CapitaineAI premier = l2._capitaineAI;
-        l2.StartEventEldric();
+        Entrer(n, l2.triggerBoss.transform);
         Moteur.Attendre(20.5f);
 
+        n.gameManager.portailAmeActif = true;
         Mourir(n);
         Moteur.Attendre(1f);
         Assert.False(premier);
@@ -159,8 +178,8 @@ public class NiveauxTests
         Assert.True(l2.triggerBoss.activeSelf);
         Assert.Equal(CapitaineAI.FSMcaptState.PROVOCATION, second.captState);
 
-        l2.RestartEventEldric();
-        Moteur.Attendre(1f);
+        Entrer(n, l2.triggerBoss.transform);
+        Moteur.Attendre(0.5f);
         Assert.False(l2.triggerBoss.activeSelf);
         Assert.True(Fermee(l2.bossHerse));
         Assert.Equal(CapitaineAI.FSMcaptState.CHASE, second.captState);
@@ -412,8 +431,10 @@ public class NiveauxTests
         l5._petiteHerse = Herse("PetiteHerse", -10);
         l5._herseLarge = Herse("HerseLarge", 10);
         l5._herseSortie = Herse("HerseSortie", 20, true);
-        l5.triggerDebutPhase1 = Niveau.Boite(Niveau.Objet("DebutPhase1", new Vector3(0, 1, -5)), Vector3.one, true);
-        l5.triggerDebutPhase2 = Niveau.Boite(Niveau.Objet("DebutPhase2", new Vector3(0, 1, -8)), Vector3.one, true);
+        l5.triggerDebutPhase1 = Niveau.Boite(Niveau.Objet("DebutPhase1", new Vector3(0, 1, 1.5f)), Vector3.one, true);
+        l5.triggerDebutPhase2 = Niveau.Boite(Niveau.Objet("DebutPhase2", new Vector3(0, 1, 3)), Vector3.one, true);
+        foreach (BoxCollider d in new[] { l5.triggerDebutPhase1, l5.triggerDebutPhase2 })
+            d.gameObject.AddComponent<DeclencheurBossLevel5>()._level5Manager = l5;
         l5.barriereBoss = Niveau.Objet("BarriereBoss", Vector3.zero);
         l5.brasero1 = Niveau.Objet("Brasero1", Vector3.zero);
         l5.brasero2 = Niveau.Objet("Brasero2", Vector3.zero);
@@ -456,7 +477,7 @@ public class NiveauxTests
     public void J34_octarion_tombe_apres_les_trois_armures()
     {
         Level5Manager l5 = Niveau5(out Niveau n);
-        l5.LaunchBossEvent();
+        Entrer(n, l5.triggerDebutPhase1.transform);
         Moteur.Attendre(0.2f);
         Assert.False(l5.playerCanvas.enabled);
         Assert.True(l5.cameraBoss.activeSelf);
@@ -482,8 +503,7 @@ public class NiveauxTests
         Assert.True(l5._octarion2.gameObject.activeSelf);
         Assert.Same(n.playerStats, l5._octarion2._playerTarget);
 
-        l5.LaunchBossEvent2();
-        Moteur.Frame();
+        Entrer(n, l5.triggerDebutPhase2.transform);
         Assert.False(n.joueur.transform.Find("PlayerPointLight").gameObject.activeSelf);
         Assert.Equal(OctarionAI.FSMOctarionState.INTRO2, l5._octarion2.octarionState);
         Assert.Equal(Texte("Note_texte"), l5.dialogueText.text);
@@ -507,13 +527,13 @@ public class NiveauxTests
     public void J34_la_mort_du_joueur_remet_chaque_phase_a_reprendre()
     {
         Level5Manager l5 = Niveau5(out Niveau n);
-        l5.triggerDebutPhase1.enabled = false;
-        l5.LaunchBossEvent();
+        Entrer(n, l5.triggerDebutPhase1.transform);
         Moteur.Attendre(8.5f);
         for (int i = 0; i < 3; i++) l5._armureVide1.TakePiegeDamage();
         Assert.Equal(1, l5.armureDetruite);
+        n.gameManager.portailAmeActif = true;
         Mourir(n);
-        Moteur.Attendre(1f);
+        Moteur.Attendre(4f);
         Assert.False(l5._armureVide2.gameObject.activeSelf);
         Assert.True(Ouverte(l5._petiteHerse));
         Assert.False(l5.triggerDebutPhase1.enabled);
@@ -521,17 +541,18 @@ public class NiveauxTests
         Moteur.Frame();
         Assert.True(l5.triggerDebutPhase1.enabled);
 
-        l5.ReprisePhase1();
+        Entrer(n, l5.triggerDebutPhase1.transform);
+        Assert.False(l5.triggerDebutPhase1.enabled);
         Assert.False(l5._armureVide1.gameObject.activeSelf);
         Assert.True(l5._armureVide2.gameObject.activeSelf);
-        Assert.Equal(l5._armureVide2.startPosition, l5._armureVide2.transform.position);
+        Assert.InRange(Vector3.Distance(l5._armureVide2.startPosition, l5._armureVide2.transform.position), 0f, 0.5f);
         Moteur.Attendre(4f);
         Assert.Equal(3, l5.armureDetruite);
         Assert.True(l5._octarion2.gameObject.activeSelf);
 
-        l5.triggerDebutPhase2.enabled = false;
-        l5.LaunchBossEvent2();
+        Entrer(n, l5.triggerDebutPhase2.transform);
         Moteur.Attendre(8f);
+        n.gameManager.portailAmeActif = true;
         Mourir(n);
         Moteur.Attendre(1f);
         Assert.True(Ouverte(l5._herseLarge));
@@ -543,7 +564,7 @@ public class NiveauxTests
         Moteur.Frame();
         Assert.True(l5.triggerDebutPhase2.enabled);
 
-        l5.ReprisePhase2();
+        Entrer(n, l5.triggerDebutPhase2.transform);
         Moteur.Attendre(1f);
         Assert.True(Fermee(l5._herseLarge));
         Assert.False(l5.brasero1.activeSelf);
