@@ -101,7 +101,9 @@ public class Niveau
         Objet("TextePause", Vector3.zero, gm.pausePanel.transform);
         Objet("BoutonReprendre", Vector3.zero, gm.pausePanel.transform).AddComponent<Button>();
         gm.panelDeath = Objet("PanelDeath", Vector3.zero, n.canvas.transform);
-        Objet("PanelResurrection", Vector3.zero, gm.panelDeath.transform);
+        GameObject resurrection = Objet("PanelResurrection", Vector3.zero, gm.panelDeath.transform);
+        Objet("TexteResurrection", Vector3.zero, resurrection.transform);
+        Objet("BoutonResurrection", Vector3.zero, resurrection.transform).AddComponent<Button>();
         Objet("PanelMort", Vector3.zero, gm.panelDeath.transform);
 
         n.flammeDeVie = Objet("FlammeDeVie", new Vector3(5, 1, 5), null, "Interactif");

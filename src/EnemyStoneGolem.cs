@@ -58,8 +58,8 @@ public class EnemyStoneGolem : EnemyClasse
 
     private void Update()
     {
-        // Both timers only ever grow here; attackTimer is never reset in this class, so once it
-        // passes attackRate, GUARDE moves to ATTACKSIMPLE on the first frame it runs.
+        // FinDattack resets attackTimer, so attackRate is the minimum number of seconds between
+        // attacks.
         attackTimer += Time.deltaTime;
         turnTimer += Time.deltaTime;
     }
@@ -205,6 +205,15 @@ public class EnemyStoneGolem : EnemyClasse
         damageTriggerGauche.enabled = false;
     }
 
+    public void ApplyDamage()
+    {
+        if (playerToucher)
+        {
+            DesactiveDamageTrigger();
+            _playerTarget.TakeDamage();
+        }
+    }
+
     public void AttackSimple()
     {
         Vector3 target = new Vector3(_playerTarget.transform.position.x, this.transform.position.y, _playerTarget.transform.position.z);   //target est la position du joueur sur l'axe x et z seulement
@@ -243,6 +252,7 @@ public class EnemyStoneGolem : EnemyClasse
     public void FinDattack()
     {
         _gemme.vulnerable = false;
+        attackTimer = 0;
 
         int random = Random.Range(0, 2);
 

@@ -195,6 +195,9 @@ public class GameManager : MonoBehaviour
             panelDeath.SetActive(true);
             panelDeath.transform.GetChild(0).gameObject.SetActive(true);
             panelDeath.transform.GetChild(1).gameObject.SetActive(false);
+            // Child 1 of the resurrection child must carry a Button, which brings the player back
+            // when clicked.
+            panelDeath.transform.GetChild(0).GetChild(1).gameObject.GetComponent<Button>().onClick.AddListener(() => { Resurrection(); });
         }
         else
         {
@@ -203,6 +206,14 @@ public class GameManager : MonoBehaviour
             panelDeath.transform.GetChild(1).gameObject.SetActive(true);
         }
 
+    }
+
+    public void Resurrection()
+    {
+        _playerStats.RegenHealth();
+        panelDeath.SetActive(false);
+        Cursor.visible = false;
+        Cursor.lockState = CursorLockMode.Locked;
     }
     
     /// <summary>

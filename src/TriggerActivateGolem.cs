@@ -21,21 +21,12 @@ public class TriggerActivateGolem : MonoBehaviour
         // When the player dies the golem is sent back to its spawn point and set idle.
         if(golemActiver && _golemAactiver._playerTarget.playerDead)
         {
-            // Only with the soul portal active is the trigger re-armed, 2 seconds later, letting
-            // the fight start again.
-            if (_gameManager.portailAmeActif)
-            {
-                _golemAactiver.gameObject.transform.position = golemSpawnPoint.transform.position;
-                _golemAactiver.golemState = EnemyStoneGolem.FSMGolemState.IDLE;
-                StartCoroutine("ReactiveBC");
-                golemActiver = false;
-            }
-            else
-            {
-                _golemAactiver.gameObject.transform.position = golemSpawnPoint.transform.position;
-                _golemAactiver.golemState = EnemyStoneGolem.FSMGolemState.IDLE;
-                golemActiver = false;
-            }
+            // The trigger is re-armed 2 seconds later, letting the fight start again after a
+            // resurrection.
+            _golemAactiver.gameObject.transform.position = golemSpawnPoint.transform.position;
+            _golemAactiver.golemState = EnemyStoneGolem.FSMGolemState.IDLE;
+            StartCoroutine("ReactiveBC");
+            golemActiver = false;
         }
     }
     private void OnTriggerEnter(Collider other)

@@ -394,6 +394,7 @@ public class EnigmesTests
         InteractionPlancheBaricade planches = Meca<InteractionPlancheBaricade>("Planches");
         planches.audioComponent = planches.GetComponent<AudioSource>();
         planches.keyManqueObject = Manque;
+        Niveau.Interactif<InteractionPrendrePiedDeBiche>("PiedDeBiche", new Vector3(0, 1.8f, 2), null, null);
         n.Demarrer();
 
         MessageManque(porteEpee, planches);
@@ -422,7 +423,7 @@ public class EnigmesTests
         Moteur.Frame();
         Assert.False(sens.goodSide);
 
-        n.playerArms.PrendrePiedDeBiche();
+        Moteur.Taper(KeyCode.F);
         planches.Interaction();
         Assert.True(n.playerArms.actionPiedDeBicheEnCours && n.playerArms.piedDeBicheObject.activeSelf);
         Assert.Equal(1, planches.audioComponent.lectures);

@@ -219,8 +219,10 @@ public class JoueurTests
         Assert.False(gm.panelDeath.transform.GetChild(1).gameObject.activeSelf);
         Assert.False(gm.portailAmeActif);
 
-        Moteur.Evenement(n.joueur, "RegenHealth");
+        gm.panelDeath.transform.GetChild(0).GetChild(1).GetComponent<Button>().onClick.Invoke();
         Assert.False(stats.playerDead);
+        Assert.False(gm.panelDeath.activeSelf);
+        Assert.Equal(CursorLockMode.Locked, Cursor.lockState);
         Assert.True(stats.healthFlammeUI[3].activeSelf);
 
         for (int i = 0; i < 4; i++) stats.TakeDamage();
@@ -362,14 +364,20 @@ public class JoueurTests
         InteractionPlancheBaricade planche = Niveau.Interactif<InteractionPlancheBaricade>("PlancheBaricade", new Vector3(0, 1.8f, 2), null, "Interaction_enlever");
         planche.keyManqueObject = "Interaction_manque_objet";
         planche.audioComponent = planche.gameObject.AddComponent<AudioSource>();
+        InteractionPrendrePiedDeBiche pied = Niveau.Interactif<InteractionPrendrePiedDeBiche>("PiedDeBicheSol", new Vector3(3, 1.8f, 1), null, null);
+        pied.prendrePiedDeBiche = new AudioClip();
         n.Demarrer();
         PlayerArms arms = n.playerArms;
 
         Moteur.Taper(KeyCode.F);
         Assert.Equal("Il vous manque un objet.", GameObject.Find("DialoguePanel").GetComponent<TMP_Text>().text);
 
-        Moteur.Evenement(arms.gameObject, "PrendrePiedDeBiche");
+        pied.transform.position = new Vector3(0, 1.8f, 1);
+        Moteur.Frame();
+        Moteur.Taper(KeyCode.F);
         Assert.True(arms.piedDeBicheIcone.activeSelf);
+        Assert.Contains(pied.prendrePiedDeBiche, AudioSource.sonsJoues);
+        Assert.True(pied == null);
         Moteur.Taper(KeyCode.F);
         Assert.True(n.fpsController.immobiliser);
         Assert.True(arms.piedDeBicheObject.activeSelf);

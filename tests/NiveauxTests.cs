@@ -562,6 +562,7 @@ public class NiveauxTests
         golem.attackRate = 0.5f;
         golem.damageTriggerDroit = Lame(g);
         golem.damageTriggerGauche = Lame(g);
+        golem.damageTriggerDroit.enabled = golem.damageTriggerGauche.enabled = false;
         golem.golemMorceauxPrefab = Moteur.Prefab("GolemMorceaux");
         golem.impactPS = Niveau.Objet("Impact", position, g.transform);
         return golem;
@@ -624,14 +625,23 @@ public class NiveauxTests
             Assert.True(l6.eventEnCours);
             Moteur.Attendre(3f);
             Assert.Equal(EnemyStoneGolem.FSMGolemState.ATTACKSIMPLE, golem.golemState);
+            Moteur.Evenement(golem.gameObject, "ActiveDamageSimpleTrigger");
+            Moteur.Frame();
+            Moteur.Evenement(golem.gameObject, "ApplyDamage");
+            Assert.Equal(2, n.playerStats.healthPoint);
 
             Moteur.Evenement(golem.gameObject, "ActiveGemmeVulnerable");
             Frapper(n);
             Assert.Equal(1, gemme.objectHealth);
             Assert.True(gemme.spark.activeSelf);
+            Random.InitState(1);
             Moteur.Evenement(golem.gameObject, "FinDattack");
             Frapper(n);
             Assert.Equal(1, gemme.objectHealth);
+            Moteur.Attendre(0.4f);
+            Assert.Equal(EnemyStoneGolem.FSMGolemState.GUARDE, golem.golemState);
+            Moteur.Attendre(0.2f);
+            Assert.Equal(EnemyStoneGolem.FSMGolemState.ATTACKSIMPLE, golem.golemState);
 
             Moteur.Evenement(golem.gameObject, "ActiveGemmeVulnerable");
             Frapper(n);
@@ -671,6 +681,7 @@ public class NiveauxTests
         Assert.Equal(EnemyStoneGolem.FSMGolemState.ATTACKSIMPLE, garde.golemState);
         Assert.Equal(EnemyStoneGolem.FSMGolemState.ATTACKSIMPLE, l6._stoneGolem.golemState);
 
+        n.gameManager.portailAmeActif = true;
         Mourir(n);
         Moteur.Attendre(1f);
         Assert.Equal(l6.golemSpawnPoint.transform.position, l6._stoneGolem.transform.position);
@@ -681,7 +692,12 @@ public class NiveauxTests
         Assert.False(l6.triggerBoss.activeSelf);
         Moteur.Attendre(2.5f);
         Assert.True(l6.triggerBoss.activeSelf);
-        Assert.False(reveil.bc.enabled);
+        Assert.True(reveil.bc.enabled);
+
+        n.gameManager.panelDeath.transform.GetChild(0).GetChild(1).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+        n.joueur.transform.position = t.transform.position;
+        Moteur.Frame();
+        Assert.Equal(EnemyStoneGolem.FSMGolemState.EVEIL, garde.golemState);
     }
 
     [Fact]
