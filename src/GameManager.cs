@@ -195,8 +195,6 @@ public class GameManager : MonoBehaviour
             panelDeath.SetActive(true);
             panelDeath.transform.GetChild(0).gameObject.SetActive(true);
             panelDeath.transform.GetChild(1).gameObject.SetActive(false);
-            // Child 1 of the resurrection child must carry a Button, which brings the player back
-            // when clicked.
             panelDeath.transform.GetChild(0).GetChild(1).gameObject.GetComponent<Button>().onClick.AddListener(() => { Resurrection(); });
         }
         else

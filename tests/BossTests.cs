@@ -118,7 +118,7 @@ public class BossTests
         Assert.True(m.triggerBoss.activeSelf);
         Assert.False(m.herseBoss1.ouvert);
 
-        Moteur.Evenement(n.joueur, "RegenHealth");
+        NiveauxTests.Ressusciter(n);
         NiveauxTests.Entrer(n, d.transform);
         Moteur.Attendre(0.3f);
         Assert.Equal(YseldaAI.FSMYseldaState.IDLE, y.yseldaState);

@@ -1,6 +1,7 @@
 using TMPro;
 using UnityEngine;
 using UnityEngine.AI;
+using UnityEngine.UI;
 using Xunit;
 
 public class NiveauxTests
@@ -61,6 +62,12 @@ public class NiveauxTests
     static void Mourir(Niveau n)
     {
         while (!n.playerStats.playerDead) n.playerStats.TakeDamage();
+    }
+
+    /// <summary>The death panel's resurrection button, clicked.</summary>
+    internal static void Ressusciter(Niveau n)
+    {
+        n.gameManager.panelDeath.transform.GetChild(0).GetChild(1).GetComponent<Button>().onClick.Invoke();
     }
 
     /// <summary>The player stands 1.5 before the trigger and walks into it.</summary>
@@ -169,7 +176,7 @@ public class NiveauxTests
         Assert.True(Ouverte(l2.bossHerse));
         Assert.False(l2.triggerBoss.activeSelf);
 
-        n.playerStats.RegenHealth();
+        Ressusciter(n);
         Moteur.Frame();
         Moteur.Frame();
         CapitaineAI second = l2._capitaineAI;
@@ -267,7 +274,7 @@ public class NiveauxTests
         n.gameManager.portailAmeActif = true;
         Mourir(n);
         Moteur.Frame();
-        n.playerStats.RegenHealth();
+        Ressusciter(n);
         Moteur.Attendre(1f);
         Assert.True(declencheur.activeSelf);
         Assert.True(Ouverte(l3.bossHerse));
@@ -537,7 +544,7 @@ public class NiveauxTests
         Assert.False(l5._armureVide2.gameObject.activeSelf);
         Assert.True(Ouverte(l5._petiteHerse));
         Assert.False(l5.triggerDebutPhase1.enabled);
-        n.playerStats.RegenHealth();
+        Ressusciter(n);
         Moteur.Frame();
         Assert.True(l5.triggerDebutPhase1.enabled);
 
@@ -560,7 +567,7 @@ public class NiveauxTests
         Assert.True(n.joueur.transform.Find("PlayerPointLight").gameObject.activeSelf);
         Assert.Equal(OctarionAI.FSMOctarionState.IDLE, l5._octarion2.octarionState);
         Assert.Equal(l5.wpBossPhase2.transform.position, l5._octarion2.transform.position);
-        n.playerStats.RegenHealth();
+        Ressusciter(n);
         Moteur.Frame();
         Assert.True(l5.triggerDebutPhase2.enabled);
 
