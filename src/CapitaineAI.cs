@@ -298,9 +298,6 @@ public class CapitaineAI : EnemyClasse
             Debug.Log(health);
             if (health <= 0)
             {
-                // The collider is disabled on entering DEATH, so the hit that causes FINALDEATH
-                // has to come through another route.
-                GetComponent<CapsuleCollider>().enabled = false;
                 dialogueText.CrossFadeAlpha(1, 0, false);
                 dialogueText.color = new Color(1f, 0.5f, 0f);
                 dialogueText.text = LocalizationManager.instance.GetLocalizedValue(dialDeathKey);

@@ -6,8 +6,8 @@ using UnityEngine.AI;
 using UnityEngine.UI;
 
 /// <summary>
-/// Animated armour: it carries an object to a waypoint, drops it, then chases; TakeDamage never
-/// triggers death because DEATH has no case in the FSM.
+/// Animated armour: it carries an object to a waypoint, drops it, then chases; a sword hit leaves
+/// its health as it is and only puts it on guard.
 /// </summary>
 public class EnemyArmureVideAI : EnemyClasse
 {
@@ -278,15 +278,9 @@ public class EnemyArmureVideAI : EnemyClasse
 
         audioComponent.volume = UnityEngine.Random.Range(0.8f, 1f);
         audioComponent.pitch = UnityEngine.Random.Range(0.8f, 1f);
-        // Health still drops and the message says the hit had no effect; a DEATH state set here
-        // does nothing since the FSM has no DEATH case.
-        health -= 1;
         if(!stop)
         {
-            if (health <= 0)
-                state = FSMState.DEATH;
-            else
-                state = FSMState.ENGARDE;
+            state = FSMState.ENGARDE;
         }
         
     }

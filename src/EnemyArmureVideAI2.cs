@@ -242,9 +242,8 @@ public class EnemyArmureVideAI2 : EnemyClasse
 
         if (health <= 0)
         {
-            audioComponent.PlayOneShot(sounds[3]); // index = 3 fear
-            // Death is called directly here rather than through the DEATH state; it disables the
-            // object, so the death sound plays from an inactive source.
+            // Played at a point because Death disables this object and its source.
+            AudioSource.PlayClipAtPoint(sounds[3], transform.position); // index = 3 fear
             Death();
         }
         else

@@ -207,14 +207,14 @@ public class FPScontroller : MonoBehaviour
         isCrouch = false;
     }
     /// <summary>
-    /// Sets speed to fixed values instead of restoring the old one, so afterwards speed is 3.5 even
-    /// if stealth is on.
+    /// Slows the player to 1.5 for the given time, then gives back the speed it found.
     /// </summary>
     public IEnumerator RalentissementCO(float time)
     {
+        float vitesse = moveSpeed;
         moveSpeed = 1.5f;
         yield return new WaitForSeconds(time);
-        moveSpeed = 3.5f;
+        moveSpeed = vitesse;
 
     }
 

@@ -204,6 +204,7 @@ public class FinDeNiveau3Bis : MonoBehaviour
                 // indexClearedLevel is passed only on success, so a failed run leaves whatever
                 // value the panel already held.
                 panelFinDeNiveau.GetComponent<PanelFinDeNiveau>().indexClearedLevel = indexClearedLevelBis;
+                panelBonus.SetActive(true);
             }
             
             //sinon mission failed

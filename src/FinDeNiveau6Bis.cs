@@ -54,6 +54,7 @@ public class FinDeNiveau6Bis : MonoBehaviour
                 panelFinDeNiveauTextInfo.text = LocalizationManager.instance.GetLocalizedValue(KeyMissionSucces);
                 panelFinDeNiveau.GetComponent<PanelFinDeNiveau>().nextLevel = nextLevel;
                 panelFinDeNiveau.GetComponent<PanelFinDeNiveau>().indexClearedLevel = indexClearedLevelBis;
+                panelBonus.SetActive(true);
             }
             else
             {

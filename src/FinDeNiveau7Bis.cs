@@ -41,13 +41,12 @@ public class FinDeNiveau7Bis : MonoBehaviour
                 panelFinDeNiveauTextInfo.text = LocalizationManager.instance.GetLocalizedValue(KeyMissionSucces);
                 panelFinDeNiveau.GetComponent<PanelFinDeNiveau>().nextLevel = nextLevel;
                 panelFinDeNiveau.GetComponent<PanelFinDeNiveau>().indexClearedLevel = indexClearedLevelBis;
+                panelBonus.SetActive(true);
             }
             else
             {
                 panelFinDeNiveauTextInfo.text = LocalizationManager.instance.GetLocalizedValue(KeyMissionFailed);
                 panelFinDeNiveau.GetComponent<PanelFinDeNiveau>().nextLevel = nextLevel;
-                // The bonus panel is hidden on failure but never shown here on success; its prior
-                // state stays as it was.
                 panelBonus.SetActive(false);
             }
         }

@@ -206,8 +206,8 @@ public class GameManager : MonoBehaviour
     }
     
     /// <summary>
-    /// Only a pickup at zero swaps in the full sprite and arms the timer, and later pickups just
-    /// raise the count.
+    /// Only a pickup at zero swaps in the full sprite, and later pickups just raise the count; a
+    /// running cooldown is left alone.
     /// </summary>
     public void PrendrePotion()
     {
@@ -215,7 +215,6 @@ public class GameManager : MonoBehaviour
         {
             potionImageComponent.sprite = potionSprite;
             potionPosseder = true;
-            potionTimeCurent = potionTimeMax;
             
         }
         potionCount += 1;
@@ -223,13 +222,12 @@ public class GameManager : MonoBehaviour
     }
     
     /// <summary>
-    /// A pickup never starts the cooldown; it only sets the sprite and reloads the timer value.
+    /// A pickup never starts or restarts the cooldown; it only sets the sprite.
     /// </summary>
     public void PrendreParchemin()
     {
         parcheminImageComponent.sprite = parcheminSprite;
         parcheminPosseder = true;
-        parcheminTimeCurent = parcheminTimeMax;
     }
 
     void UtiliserPotion()

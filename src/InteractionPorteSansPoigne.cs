@@ -17,7 +17,8 @@ public class InteractionPorteSansPoigne : InteractionClasse
 	
 	private void Start()
 	{
-		// Does not set textToucheDinteraction or objectName, unlike the other interaction scripts.
+		textToucheDinteraction = LocalizationManager.instance.GetLocalizedValue(keyInteraction);
+		objectName = LocalizationManager.instance.GetLocalizedValue(keyName);
 		dialogueText = GameObject.FindGameObjectWithTag("Canvas").transform.Find("DialoguePanel").GetComponent<TMP_Text>();
 	}
 

@@ -36,9 +36,8 @@ public class InteractionRuneSolPuzzle : InteractionClasse
     {
         base.Interaction();
 
-        // The rune is not guarded against repeat presses here, so each interaction adds one to the
-        // master's count.
         runeActiver = true;
+        tag = "Untagged";
             runeMaterial.material.SetColor("_EmissionColor", materialColor * highlightIntensity);
 
         // The count must be raised before the check so this rune is included in it.

@@ -41,6 +41,11 @@ public class InteractionValveGaz : InteractionClasse
                 transform.Rotate(Vector3.left * speed * Time.deltaTime, Space.World);
 
             }
+
+            if (rotationY == true)
+            {
+                transform.Rotate(Vector3.up * speed * Time.deltaTime, Space.World);
+            }
             
             if (rotationZ == true)
             {

@@ -44,9 +44,8 @@ public class Lev4EventMinotaure : MonoBehaviour
             _armureAI.wayPoint = wpStopMinotaure;
             _armureAI.magicLight.SetActive(true);
             _armureAI.moveToMinotaure = true;
-            // Nothing stops a second start, so each player entry launches another copy of the
-            // sequence.
             StartCoroutine(EventMinotaure());
+            GetComponent<BoxCollider>().enabled = false;
         }
     }
 }

@@ -22,9 +22,8 @@ public class TableTransmutation : MonoBehaviour
         {
             animComponent.Play("Ouverture");
             audioComponent.Play();
-            // Only this component is removed after 1 second; until then the animation and sound
-            // restart every frame.
-            Destroy(this, 1f);
+            // Only this component is removed, so the opening plays once.
+            Destroy(this);
         }
     }
     private void OnTriggerEnter(Collider other)

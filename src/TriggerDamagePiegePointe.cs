@@ -35,7 +35,6 @@ public class TriggerDamagePiegePointe : MonoBehaviour
         if (other.CompareTag("Player"))
         {
             playerInTrigger = false;
-            degatsInfliger = false;
         }
     }
 
@@ -53,5 +52,6 @@ public class TriggerDamagePiegePointe : MonoBehaviour
             yield return new WaitForSeconds(0.8f);
 
         }
+        degatsInfliger = false;
     }
 }

@@ -16,19 +16,13 @@ public class TriggerPlayerSword : MonoBehaviour
     {
         
     }
-    IEnumerator COstopDamage()
-    {
-        yield return new WaitForSeconds(1f);
-        bc.enabled = true;
-    }
     private void OnTriggerEnter(Collider other)
     {
         if (other.CompareTag("DestructiveObject"))
         {
-            // The sword collider is disabled for 1 second after a hit, so one swing damages a gem
-            // only once.
+            // The sword collider stays off after a hit until the next swing's ActiveBC, so one swing
+            // damages a gem only once.
             bc.enabled = false;
-            StartCoroutine(COstopDamage());
             other.GetComponent<GemmeDestructibleClasse>().TakeDamage();
         }
     }

@@ -349,6 +349,7 @@ public class BossTests
             Moteur.Frame();
             Assert.Equal(1, b._gemme.objectHealth);
             Moteur.Evenement(b.gameObject, "ActivateLightningPS");
+            Moteur.Evenement(n.playerArms.gameObject, "ActiveBC");
             Moteur.Attendre(1.5f);
             Assert.Equal(0, b._gemme.objectHealth);
             Assert.Equal(Note, Dialogue());

@@ -733,4 +733,86 @@ public class EnigmesTests
         Assert.True(grimoire == null);
         Assert.True(fin.missionTerminer && fin.imageSuccesMission.activeSelf);
     }
+
+    [Fact]
+    public void J17_J18_J21_J27_J33_la_rune_la_porte_la_vanne_le_minotaure_et_le_bonus_des_missions_bis()
+    {
+        Niveau n = Construire();
+        InteractionPorteSansPoigne sansPoignee = Meca<InteractionPorteSansPoigne>("PorteSansPoignee");
+        sansPoignee.transform.position = new Vector3(0, 1.8f, 2);
+        MasterRuneSolPuzzle master = Objet("Runes").AddComponent<MasterRuneSolPuzzle>();
+        master.objetAdeplacer = Grille("PorteRunes");
+        InteractionRuneSolPuzzle rune = Meca<InteractionRuneSolPuzzle>("Rune");
+        rune.runeMaterial = rune.gameObject.AddComponent<Renderer>();
+        rune._masterPuzzle = master;
+
+        Lev4EventMinotaure ev = Niveau.Objet("EventMinotaure", new Vector3(0, 1, -6)).AddComponent<Lev4EventMinotaure>();
+        Niveau.Boite(ev.gameObject, new Vector3(4, 4, 1), true);
+        ev._armureAI = Objet("Armure").AddComponent<EnemyArmureVideAI>();
+        ev._armureAI.enabled = false;
+        ev._armureAI.magicLight = Cache("LumiereMagique");
+        ev.minotaure = Cache("Minotaure");
+        InteractionDeplacer cellule = Grille("PorteCellule");
+        ev._porteAOuvrir = cellule;
+
+        GameObject mission = Niveau.Objet("PanelMission", Vector3.zero, n.canvas.transform);
+        GameObject compteur = Niveau.Texte<TMP_Text>(mission, "Compteur").gameObject;
+        Level7BisManager niveauGaz = n.gameManagerObjet.AddComponent<Level7BisManager>();
+        niveauGaz.panelMission = mission;
+        niveauGaz.textMission = Niveau.Texte<TMP_Text>(mission, "TexteMission");
+        niveauGaz.imageSuccesMission = Cache("Succes");
+        niveauGaz.imageEchecMission = Cache("Echec");
+        niveauGaz.gazParticules = Objet("Gaz");
+        niveauGaz.missionTimer = 300f;
+        niveauGaz.countValveFermer = 3;
+        InteractionValveGaz vanne = Meca<InteractionValveGaz>("Vanne");
+        vanne.rotationY = true;
+        vanne._level7BisManager = niveauGaz;
+        vanne.audioComp = vanne.audioGaz = vanne.GetComponent<AudioSource>();
+        vanne.gazAeration = Objet("Aeration");
+
+        GameObject sortie = Niveau.Objet("Sortie", new Vector3(0, 1, -12));
+        Niveau.Boite(sortie, new Vector3(4, 4, 1), true);
+        FinDeNiveau3Bis fin3 = sortie.AddComponent<FinDeNiveau3Bis>();
+        FinDeNiveau6Bis fin6 = sortie.AddComponent<FinDeNiveau6Bis>();
+        FinDeNiveau7Bis fin7 = sortie.AddComponent<FinDeNiveau7Bis>();
+        fin3.panelFinDeNiveau = fin6.panelFinDeNiveau = fin7.panelFinDeNiveau = Objet("PanelFinDeNiveau");
+        fin3.panelFinDeNiveau.AddComponent<PanelFinDeNiveau>();
+        fin3.panelFinDeNiveauTextInfo = fin6.panelFinDeNiveauTextInfo = fin7.panelFinDeNiveauTextInfo = niveauGaz.textMission;
+        fin3.boutonSaveLevel = fin6.boutonSaveLevel = fin7.boutonSaveLevel = Objet("BoutonSave");
+        fin3.panelMission = fin6.panelMission = mission;
+        fin3.textMissionComponent = fin6.textMission = niveauGaz.textMission;
+        fin3.counterComponent = fin6.counterComponent = compteur;
+        fin3.imageEchecMission = fin6.imageEchecMission = niveauGaz.imageEchecMission;
+        fin3.imageSuccesMission = fin6.imageSuccesMission = niveauGaz.imageSuccesMission;
+        for (int i = 0; i < 10; i++) fin3.enemyList.Add(Cache("Squelette").AddComponent<EnemyAI>());
+        fin6.missionTerminer = true;
+        fin7._level7BisManager = niveauGaz;
+        fin3.panelBonus = Cache("Bonus3");
+        fin6.panelBonus = Cache("Bonus6");
+        fin7.panelBonus = Cache("Bonus7");
+        n.Demarrer();
+
+        Assert.Equal("Porte", GameObject.Find("TextObjectName").GetComponent<TMP_Text>().text);
+        Assert.Equal("[F] Utiliser", GameObject.Find("TextToucheInteraction").GetComponent<TMP_Text>().text);
+
+        sansPoignee.transform.position = new Vector3(0, 1.8f, 30);
+        rune.transform.position = new Vector3(0, 1.8f, 2);
+        for (int i = 0; i < 4; i++) Moteur.Taper(KeyCode.F);
+        Assert.Equal(1, master.runesActiver);
+
+        foreach (float z in new[] { -6f, 0f, -6f, 0f })
+        {
+            n.joueur.transform.position = new Vector3(0, 1, z);
+            Moteur.Attendre(1f);
+        }
+        vanne.Interaction();
+        Moteur.Attendre(3.5f);
+        Assert.True(Ouverte(cellule));
+        Assert.Equal(135, Math.Round(Vector3.Angle(vanne.transform.forward, Vector3.forward)));
+
+        n.joueur.transform.position = sortie.transform.position;
+        Moteur.Frame();
+        Assert.True(fin3.panelBonus.activeSelf && fin6.panelBonus.activeSelf && fin7.panelBonus.activeSelf);
+    }
 }

@@ -357,4 +357,50 @@ public class EnnemisTests
             Assert.True(o == null);
         }
     }
+
+    [Fact]
+    public void J28_J30_J31_l_epee_n_use_pas_l_armure_les_pointes_ne_doublent_pas_et_les_morts_s_entendent_et_s_achevent()
+    {
+        Niveau n = Niveau.Construire();
+        n.gameManagerObjet.AddComponent<Level2Manager>();
+        EnemyArmureVideAI a = (EnemyArmureVideAI)Ennemi(typeof(EnemyArmureVideAI), new Vector3(0, 0, 2), 180);
+        a.creeb = Enfant("Creeb", new Vector3(0, 1.5f, 0.5f), a.transform);
+        a.creeb.AddComponent<Rigidbody>();
+        a.wayPointsPatrol.Add(Niveau.Objet("WP", a.transform.position));
+        CapitaineAI c = (CapitaineAI)Ennemi(typeof(CapitaineAI), new Vector3(10, 0, 2), 180);
+        c.damageTrigger1 = c.damageTrigger2 = c.GetComponentInChildren<BoxCollider>();
+        Niveau.Boite(Niveau.Objet("Mur", new Vector3(10, 1, 5)), new Vector3(4, 4, 1), false);
+        EnemyArmureVideAI2 a2 = (EnemyArmureVideAI2)Ennemi(typeof(EnemyArmureVideAI2), new Vector3(-10, 0, 8));
+        a2.startPosition = a2.transform.position;
+        a2.health = 20;
+        a2._level5Manager = n.gameManagerObjet.AddComponent<Level5Manager>();
+        a2.armureMorceauxPrefab = Moteur.Prefab("ArmureMorceaux");
+        Niveau.Boite(Niveau.Objet("Piege", new Vector3(-10, 0.5f, 8)), new Vector3(2, 1, 2), true).gameObject.AddComponent<PiegeDamageTrigger>();
+        Niveau.Boite(Niveau.Objet("Pointes", new Vector3(0, 1, -10)), new Vector3(4, 2, 1), true).gameObject.AddComponent<TriggerDamagePiegePointe>();
+        n.Demarrer();
+        GameObject bras = n.playerArms.gameObject;
+
+        Assert.Contains(a2.sounds[3], AudioSource.sonsJoues);
+        Assert.Equal(0, a2.audioComponent.lectures);
+
+        Moteur.Evenement(bras, "MakeDamage");
+        Moteur.Evenement(bras, "MakeDamage");
+        Assert.Equal(2, a.health);
+        Assert.Equal(EnemyArmureVideAI.FSMState.ENGARDE, a.state);
+
+        n.joueur.transform.position = new Vector3(10, 1, 0);
+        Moteur.Frame();
+        Moteur.Evenement(bras, "MakeDamage");
+        Moteur.Evenement(bras, "MakeDamage");
+        Moteur.Frame();
+        Moteur.Evenement(bras, "MakeDamage");
+        Assert.Equal(CapitaineAI.FSMcaptState.FINALDEATH, c.captState);
+
+        foreach (float z in new[] { -10f, -12f, -10f })
+        {
+            n.joueur.transform.position = new Vector3(0, 1, z);
+            Moteur.Frame();
+        }
+        Assert.Equal(2, n.playerStats.healthPoint);
+    }
 }

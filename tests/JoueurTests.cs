@@ -501,4 +501,61 @@ public class JoueurTests
         b.key = "Interaction_manque_objet";
         return b;
     }
+
+    [Fact]
+    public void J3_J5_J8_la_toile_les_ramassages_l_epee_et_la_table_gardent_leur_effet()
+    {
+        using (new Sauvegarde(d => { d.SL_armePosseder = true; d.SL_indexArmePosseder = 2; }))
+        {
+            Niveau n = Niveau.Construire();
+            PotionSoin[] potions = { Potion(new Vector3(3, 1, 3)), Potion(new Vector3(-3, 1, 3)) };
+            InteractionParcheminDetection[] parchemins = new InteractionParcheminDetection[2];
+            for (int i = 0; i < 2; i++) parchemins[i] = Niveau.Interactif<InteractionParcheminDetection>("Parchemin", new Vector3(6, 1, 3 * i), null, null);
+            GameObject gemme = Niveau.Objet("Gemme", new Vector3(0.9f, 1.8f, 1), null, "DestructiveObject");
+            Niveau.Boite(gemme, Vector3.one, false);
+            gemme.AddComponent<AudioSource>();
+            DamageGemmeBrogan degats = gemme.AddComponent<DamageGemmeBrogan>();
+            degats.objectHealth = 3;
+            degats.vulnerable = true;
+            degats.spark = Niveau.Objet("Etincelle", gemme.transform.position, gemme.transform);
+            GameObject table = Niveau.Objet("TableTransmutation", new Vector3(0, 1, 20));
+            Niveau.Boite(table, new Vector3(3, 3, 3), true);
+            table.AddComponent<Animator>();
+            AudioSource sonTable = table.AddComponent<AudioSource>();
+            TableTransmutation transmutation = table.AddComponent<TableTransmutation>();
+            transmutation._brasero1 = Brasero(new Vector3(-3, 1, 20), true);
+            transmutation._brasero2 = Brasero(new Vector3(3, 1, 20), true);
+            n.Demarrer();
+            PlayerArms arms = n.playerArms;
+
+            Moteur.Taper(KeyCode.Space);
+            GameObject zone = Niveau.Objet("ZoneRalentie", n.joueur.transform.position);
+            Niveau.Boite(zone, Vector3.one, true);
+            zone.AddComponent<TriggerRalentirPlayer>();
+            Moteur.Attendre(3.1f);
+            Assert.Equal(2f, n.fpsController.moveSpeed);
+
+            potions[0].Interaction();
+            parchemins[0].Interaction();
+            Moteur.Taper(KeyCode.Alpha1);
+            Moteur.Taper(KeyCode.Alpha2);
+            Moteur.Attendre(4f);
+            potions[1].Interaction();
+            parchemins[1].Interaction();
+            Moteur.Frame();
+            Assert.Equal(0.6, GameObject.Find("PotionSpriteCooldown").GetComponent<Image>().fillAmount, 1);
+            Assert.Equal(0.93, GameObject.Find("ParcheminSpriteCooldown").GetComponent<Image>().fillAmount, 2);
+
+            Moteur.Evenement(arms.gameObject, "ActiveBC");
+            Moteur.Frame();
+            Moteur.Evenement(arms.gameObject, "DesactiveBC");
+            degats.vulnerable = true; // as the boss fight makes it again
+            Moteur.Attendre(1.1f);
+            Assert.Equal(2, degats.objectHealth);
+
+            n.joueur.transform.position = table.transform.position;
+            Moteur.Attendre(1.1f);
+            Assert.Equal(1, sonTable.lectures);
+        }
+    }
 }
