@@ -666,10 +666,9 @@ public class EnigmesTests
         Assert.Equal(2, pont.audioComponent.lectures);
     }
 
-    [Fact]
-    public void J27_la_vanne_tourne_puis_coupe_le_gaz()
+    /// <summary>The level 7 bis gas mission, three valves of four already shut.</summary>
+    static Level7BisManager NiveauGaz(Niveau n)
     {
-        Niveau n = Construire();
         GameObject mission = Niveau.Objet("PanelMission", Vector3.zero, n.canvas.transform);
         Niveau.Texte<TMP_Text>(mission, "Compteur");
         Level7BisManager niveauGaz = n.gameManagerObjet.AddComponent<Level7BisManager>();
@@ -680,6 +679,14 @@ public class EnigmesTests
         niveauGaz.gazParticules = Objet("Gaz");
         niveauGaz.missionTimer = 300f;
         niveauGaz.countValveFermer = 3;
+        return niveauGaz;
+    }
+
+    [Fact]
+    public void J27_la_vanne_tourne_puis_coupe_le_gaz()
+    {
+        Niveau n = Construire();
+        Level7BisManager niveauGaz = NiveauGaz(n);
         InteractionValveGaz vanne = Meca<InteractionValveGaz>("Vanne");
         vanne.rotationX = true;
         vanne._level7BisManager = niveauGaz;
@@ -756,16 +763,9 @@ public class EnigmesTests
         InteractionDeplacer cellule = Grille("PorteCellule");
         ev._porteAOuvrir = cellule;
 
-        GameObject mission = Niveau.Objet("PanelMission", Vector3.zero, n.canvas.transform);
-        GameObject compteur = Niveau.Texte<TMP_Text>(mission, "Compteur").gameObject;
-        Level7BisManager niveauGaz = n.gameManagerObjet.AddComponent<Level7BisManager>();
-        niveauGaz.panelMission = mission;
-        niveauGaz.textMission = Niveau.Texte<TMP_Text>(mission, "TexteMission");
-        niveauGaz.imageSuccesMission = Cache("Succes");
-        niveauGaz.imageEchecMission = Cache("Echec");
-        niveauGaz.gazParticules = Objet("Gaz");
-        niveauGaz.missionTimer = 300f;
-        niveauGaz.countValveFermer = 3;
+        Level7BisManager niveauGaz = NiveauGaz(n);
+        GameObject mission = niveauGaz.panelMission;
+        GameObject compteur = mission.transform.Find("Compteur").gameObject;
         InteractionValveGaz vanne = Meca<InteractionValveGaz>("Vanne");
         vanne.rotationY = true;
         vanne._level7BisManager = niveauGaz;

@@ -267,13 +267,7 @@ public class JoueurTests
         {
             Niveau n = Niveau.Construire();
             EnemyAI squelette = Squelette(new Vector3(0, 1, 2.5f));
-            GameObject gemme = Niveau.Objet("Gemme", new Vector3(0.9f, 1.8f, 1), null, "DestructiveObject");
-            Niveau.Boite(gemme, Vector3.one, false);
-            gemme.AddComponent<AudioSource>();
-            DamageGemmeBrogan degats = gemme.AddComponent<DamageGemmeBrogan>();
-            degats.objectHealth = 3;
-            degats.vulnerable = true;
-            degats.spark = Niveau.Objet("Etincelle", gemme.transform.position, gemme.transform);
+            DamageGemmeBrogan degats = Gemme();
             InteractionPrendreEspritGuardien esprit = Niveau.Interactif<InteractionPrendreEspritGuardien>("EspritGardien", new Vector3(6, 1, 0), null, null);
             n.Demarrer();
             PlayerArms arms = n.playerArms;
@@ -500,6 +494,19 @@ public class JoueurTests
         return e;
     }
 
+    /// <summary>A vulnerable gem at three hits, where the sword's swing reaches.</summary>
+    static DamageGemmeBrogan Gemme()
+    {
+        GameObject gemme = Niveau.Objet("Gemme", new Vector3(0.9f, 1.8f, 1), null, "DestructiveObject");
+        Niveau.Boite(gemme, Vector3.one, false);
+        gemme.AddComponent<AudioSource>();
+        DamageGemmeBrogan degats = gemme.AddComponent<DamageGemmeBrogan>();
+        degats.objectHealth = 3;
+        degats.vulnerable = true;
+        degats.spark = Niveau.Objet("Etincelle", gemme.transform.position, gemme.transform);
+        return degats;
+    }
+
     static BraseroInteraction Brasero(Vector3 position, bool allumer)
     {
         BraseroInteraction b = Niveau.Interactif<BraseroInteraction>("Brasero", position, null, "Interaction_utiliser");
@@ -519,13 +526,7 @@ public class JoueurTests
             PotionSoin[] potions = { Potion(new Vector3(3, 1, 3)), Potion(new Vector3(-3, 1, 3)) };
             InteractionParcheminDetection[] parchemins = new InteractionParcheminDetection[2];
             for (int i = 0; i < 2; i++) parchemins[i] = Niveau.Interactif<InteractionParcheminDetection>("Parchemin", new Vector3(6, 1, 3 * i), null, null);
-            GameObject gemme = Niveau.Objet("Gemme", new Vector3(0.9f, 1.8f, 1), null, "DestructiveObject");
-            Niveau.Boite(gemme, Vector3.one, false);
-            gemme.AddComponent<AudioSource>();
-            DamageGemmeBrogan degats = gemme.AddComponent<DamageGemmeBrogan>();
-            degats.objectHealth = 3;
-            degats.vulnerable = true;
-            degats.spark = Niveau.Objet("Etincelle", gemme.transform.position, gemme.transform);
+            DamageGemmeBrogan degats = Gemme();
             GameObject table = Niveau.Objet("TableTransmutation", new Vector3(0, 1, 20));
             Niveau.Boite(table, new Vector3(3, 3, 3), true);
             table.AddComponent<Animator>();
