@@ -310,6 +310,7 @@ public class EliteAI : EnemyClasse
             
             anim.Play("Walk");
             agent.speed = patrolSpeed;
+            vulnerable = true;
 
             // Between 0.1 and 0.2 units the first test fails and the second passes, so the index
             // moves on; wayPointsPatrol must hold at least one point.

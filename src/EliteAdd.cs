@@ -201,10 +201,10 @@ public class EliteAdd : EnemyClasse
     {
         Debug.Log("applyDamage");
         vulnerable = false;
+        damageTrigger.enabled = false;
         if (playerToucher == true)
         {
             playerToucher = false;
-            damageTrigger.enabled = false;
             _playerTarget.TakeDamage();
         }
 

@@ -213,10 +213,15 @@ public class EnemyFemalMage : EnemyClasse
 
         targetDirection = _playerTarget.transform.position - transform.position;
 
+        // Beyond the 10 units of the ray below, the mage closes in behind her shield first.
+        if (Vector3.Distance(this.transform.position, _playerTarget.transform.position) >= 10f)
+        {
+            mageState = FSMMageState.SHIELD;
+        }
+
         RaycastHit hit;
 
-        // Attacks only with a clear 10-unit line of sight. If the player is out of reach, the mage
-        // stays in guard and never chases.
+        // Attacks only with a clear 10-unit line of sight.
         if(Physics.Raycast(transform.position + transform.up, targetDirection, out hit, 10f))
         {
             Debug.DrawRay(transform.position + transform.up, targetDirection, Color.red);
@@ -251,9 +256,8 @@ public class EnemyFemalMage : EnemyClasse
         GameObject bullet = Instantiate(fireBallPrefab);
         bullet.transform.position = fireballOrigin.transform.position;
         bullet.transform.rotation = Quaternion.LookRotation(-transform.forward, transform.up);
-        // A fixed 10 units per second along the facing; Attack turns the mage toward the player
-        // each frame, so the shot aims at where the player stood.
-        bullet.GetComponent<Rigidbody>().velocity = transform.forward * 10;
+        // A fixed 10 units per second toward where the player stood, higher or lower included.
+        bullet.GetComponent<Rigidbody>().velocity = directionTir.normalized * 10;
     }
 
     /// <summary>

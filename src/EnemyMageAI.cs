@@ -214,6 +214,12 @@ public class EnemyMageAI : EnemyClasse
 
         targetDirection = _playerTarget.transform.position - transform.position;
 
+        // Beyond the 10 units of the ray below, the mage closes in first.
+        if (Vector3.Distance(this.transform.position, _playerTarget.transform.position) >= 10f)
+        {
+            state = FSMState.CHASE;
+        }
+
         RaycastHit hit;
 
         if(Physics.Raycast(transform.position + transform.up, targetDirection, out hit, 10f))

@@ -207,14 +207,15 @@ public class FPScontroller : MonoBehaviour
         isCrouch = false;
     }
     /// <summary>
-    /// Slows the player to 1.5 for the given time, then gives back the speed it found.
+    /// Slows the player to 1.5 for the given time, then gives back the speed it took, so stealth
+    /// toggled meanwhile still counts.
     /// </summary>
     public IEnumerator RalentissementCO(float time)
     {
         float vitesse = moveSpeed;
         moveSpeed = 1.5f;
         yield return new WaitForSeconds(time);
-        moveSpeed = vitesse;
+        moveSpeed += vitesse - 1.5f;
 
     }
 

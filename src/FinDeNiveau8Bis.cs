@@ -21,9 +21,9 @@ public class FinDeNiveau8Bis : MonoBehaviour
 
     private void Start()
     {
-        // Start shows only the Bis save button, and the success branch shows it again.
+        // Both save buttons start hidden; only the success branch shows the Bis one.
         boutonSaveLevel.SetActive(false);
-        boutonSaveLevelBis.SetActive(true);
+        boutonSaveLevelBis.SetActive(false);
     }
 
     void Update()

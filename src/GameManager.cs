@@ -107,7 +107,8 @@ public class GameManager : MonoBehaviour
             {
                 OpenPausePanel();
                 // Child 1 of the pause panel must carry a Button, which closes the panel when
-                // clicked.
+                // clicked; the listener of an earlier opening is dropped first.
+                pausePanel.transform.GetChild(1).gameObject.GetComponent<Button>().onClick.RemoveAllListeners();
                 pausePanel.transform.GetChild(1).gameObject.GetComponent<Button>().onClick.AddListener(() => { ClosePausePanel(); });
             }
             else
@@ -195,6 +196,7 @@ public class GameManager : MonoBehaviour
             panelDeath.SetActive(true);
             panelDeath.transform.GetChild(0).gameObject.SetActive(true);
             panelDeath.transform.GetChild(1).gameObject.SetActive(false);
+            panelDeath.transform.GetChild(0).GetChild(1).gameObject.GetComponent<Button>().onClick.RemoveAllListeners();
             panelDeath.transform.GetChild(0).GetChild(1).gameObject.GetComponent<Button>().onClick.AddListener(() => { Resurrection(); });
         }
         else

@@ -74,10 +74,11 @@ public class InteractionSerrureDeplaceObjet : InteractionClasse
 
     public void Ouverture()
     {
-        // When there is an object to destroy, the moved object plays its own sound and this lock
-        // keeps its tag; otherwise the lock becomes untagged and plays its own sound.
+        // The lock becomes untagged either way. When there is an object to destroy, the moved
+        // object plays its own sound; otherwise the lock plays its own sound.
         if (objetAdetruire != null)
         {
+            gameObject.tag = "Untagged";
             objetAdeplacer.Interaction();
             objetAdeplacer.GetComponent<AudioSource>().Play();
             Destroy(objetAdetruire);

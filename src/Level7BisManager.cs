@@ -52,20 +52,20 @@ public class Level7BisManager : MonoBehaviour
             fogTimer += Time.deltaTime;
             // Density rises by 1/3000 per second, so after 300 s it reaches 0.1.
             RenderSettings.fogDensity = fogTimer / 3000;
-            // This failure branch does not set missionTerminer, so while the timer stays at or
-            // below zero it re-runs every frame and damage keeps coming.
+            // The failure ends the mission, so it runs once and the damage stops after its next
+            // hit.
             if(missionTimer <= 0)
             {
                 counterText.text = string.Empty;
                 imageEchecMission.SetActive(true);
                 textMission.text = LocalizationManager.instance.GetLocalizedValue(KeyMissionFailed);
                 missionReussi =false;
+                missionTerminer = true;
             }
             
         }
-        // Checked outside the timer block, so closing the fourth valve still counts after the
-        // timer has run out; it has to be exactly 4.
-        if (countValveFermer == 4)
+        // Closing the fourth valve counts only while the mission runs; it has to be exactly 4.
+        if (countValveFermer == 4 && !missionTerminer)
         {
             // Stopping by name only works because the coroutine was started by the same string
             // name in StartEvent.

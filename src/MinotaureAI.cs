@@ -133,9 +133,9 @@ public class MinotaureAI : MonoBehaviour
         agent.SetDestination(pointSortie.transform.position);
         anim.SetInteger("Transition", 3);
 
-        // Exact Vector3 equality only holds when the positions match within Unity's small
-        // tolerance; the agent may stop slightly off, which would keep it in SORTIE.
-        if (transform.position == pointSortie.transform.position)
+        // Arrival is read from the agent's path, so a stop slightly off or at another height
+        // still counts.
+        if (!agent.pathPending && agent.remainingDistance <= agent.stoppingDistance + 0.1f)
         {
             state = FSMState.IDLE2;
         }

@@ -144,9 +144,8 @@ public class OctarionAI : EnemyClasse
         agent.SetDestination(wayPointPhase2.transform.position);      //a chaque frame le script nous donne la position actuel de la cible
         agent.stoppingDistance = 0.2f;
 
-        // remainingDistance is read without waiting for pathPending, and reads 0 before a path
-        // exists, so IDLE may start too early on the first frame.
-        if (agent.remainingDistance <= agent.stoppingDistance)
+        // remainingDistance is read once the path is computed, so IDLE waits for the walk.
+        if (!agent.pathPending && agent.remainingDistance <= agent.stoppingDistance)
         {
             octarionState = FSMOctarionState.IDLE;
         }
@@ -159,13 +158,13 @@ public class OctarionAI : EnemyClasse
         agent.stoppingDistance = 0.5f;
 
 
-        // Inside 0.1 the else-if test always holds, so the index moves on at 0.1; it wraps to 0
-        // after the last waypoint.
-        if (Vector3.Distance(transform.position, wayPointsPatrol[curentWaypointIndex].transform.position) >= 0.1)
+        // The agent stops at its stopping distance, so the index moves on within 0.1 past it; it
+        // wraps to 0 after the last waypoint.
+        if (Vector3.Distance(transform.position, wayPointsPatrol[curentWaypointIndex].transform.position) >= agent.stoppingDistance + 0.1f)
         {
             agent.SetDestination(wayPointsPatrol[curentWaypointIndex].transform.position);
         }
-        else if (Vector3.Distance(transform.position, wayPointsPatrol[curentWaypointIndex].transform.position) <= 0.2)
+        else if (Vector3.Distance(transform.position, wayPointsPatrol[curentWaypointIndex].transform.position) <= agent.stoppingDistance + 0.2f)
         {
             curentWaypointIndex++;
             if (curentWaypointIndex >= wayPointsPatrol.Count)
@@ -186,8 +185,7 @@ public class OctarionAI : EnemyClasse
 
     public void Attack()
     {
-        // With a stopping distance of 2, the leap starts under 4 but the combo needs under 2,
-        // which is right at the point where the agent stops.
+        // The leap stops at 2 and starts under 4; the combo stops at 1.5, inside the 2 it needs.
         if(attackType == 0)
         {
             anim.Play("Run");
@@ -206,7 +204,7 @@ public class OctarionAI : EnemyClasse
         if(attackType == 1)
         {
             anim.Play("Run");
-            agent.stoppingDistance = 2;
+            agent.stoppingDistance = 1.5f;
             agent.SetDestination(_playerTarget.gameObject.transform.position);
 
             if (Vector3.Distance(transform.position, _playerTarget.transform.position) >= 2f)

@@ -110,6 +110,7 @@ public class PiegeBouleLev5DeclencheurTrigger : MonoBehaviour
     void ResetMission()
     {
         Debug.Log("ResetMission");
+        epreuveEnCour = false;
         imageEchecMission.SetActive(false);
         textMission.text = LocalizationManager.instance.GetLocalizedValue(keyLocalizedTextMission);
         if (!_hersePiegeBoule.ouvert)

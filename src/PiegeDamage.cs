@@ -44,7 +44,7 @@ public class PiegeDamage : MonoBehaviour
                 var player = c.transform;
                 Vector3 vectorForce = (player.transform.position - transform.position);
                 // Unit length, so the push strength equals force.
-                vectorForce = -vectorForce.normalized;
+                vectorForce = vectorForce.normalized;
                 c.gameObject.GetComponent<Rigidbody>().AddForce(vectorForce * force);
                 c.gameObject.GetComponent<FPScontroller>().StartCoroutine("ImmobilisationCO", 2f);
                 if (!degatsinfliger)

@@ -63,9 +63,9 @@ public class PlayerStats : MonoBehaviour
             healthFlammeUI[i].SetActive(false);
         }
 
-        // healthPoint must not exceed healthFlammeUI.Length, or the indexing throws. At zero or
-        // below, every flame stays hidden.
-        for (int i = 0; i < healthPoint; i++)
+        // Health above healthFlammeUI.Length shows every flame. At zero or below, every flame
+        // stays hidden.
+        for (int i = 0; i < healthPoint && i < healthFlammeUI.Length; i++)
         {
             healthFlammeUI[i].SetActive(true);
         }

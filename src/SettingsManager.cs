@@ -52,6 +52,10 @@ public class SettingsManager : MonoBehaviour
         resolutionLabelText = resDropDown.transform.GetChild(0).GetComponent<TMP_Text>();
         #endregion
 
+        // The listeners of an earlier opening are dropped first.
+        qualityDropdown.onValueChanged.RemoveAllListeners();
+        resDropDown.onValueChanged.RemoveAllListeners();
+        applyButton.onClick.RemoveAllListeners();
         qualityDropdown.onValueChanged.AddListener((int a) => { OnQualityChange();});
         resDropDown.onValueChanged.AddListener((int a) => { OnResolutionChange(); });
         applyButton.onClick.AddListener(() => {  OnApplyButtonClick(); });

@@ -12,8 +12,8 @@ public class TranslateGameObject : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Moves forwardSpeed units per frame, so speed follows the frame rate.
-        gameObject.transform.Translate(0, 0, forwardSpeed);
+        // Moves forwardSpeed units per second, whatever the frame rate.
+        gameObject.transform.Translate(0, 0, forwardSpeed * Time.deltaTime);
         // Called every frame, but the first call already schedules destruction 10 seconds later.
         Destroy(gameObject,10f);
     }

@@ -340,6 +340,9 @@ public class YseldaAI : EnemyClasse
         }
         else
         {
+            // A hit cuts the slash short, so its hitbox and flag are cleared here.
+            slashEmpty.SetActive(false);
+            attackEnCours = false;
             if (curentCountGolem == 0)
             {
                 yseldaState = FSMYseldaState.TP;
@@ -425,6 +428,7 @@ public class YseldaAI : EnemyClasse
     public void TeleportEffect()
     {
         GameObject psteleport = Instantiate(PSteleportPrefab, transform.position, Quaternion.identity);
-        audioComponent.PlayOneShot(sounds[1]);
+        // Played at a point because the boss and its source are destroyed right after.
+        AudioSource.PlayClipAtPoint(sounds[1], transform.position);
     }
 }

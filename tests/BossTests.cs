@@ -28,6 +28,7 @@ public class BossTests
         y.sounds = new[] { new AudioClip(), new AudioClip() };
         y.PSteleportPrefab = Moteur.Prefab("PSteleport");
         y.iceAreaPrefab = Moteur.Prefab("IceArea");
+        y.slashEmpty = Eteint("SlashEmpty", y.transform);
         return y;
     }
 
@@ -98,7 +99,15 @@ public class BossTests
         Assert.Equal(YseldaAI.FSMYseldaState.IDLE, y.yseldaState);
         Assert.Equal(new Vector3(0, 1, 32), y.transform.position);
 
-        Coup(n, y);
+        y.attackRate = 0f;
+        n.joueur.transform.position = y.transform.position + new Vector3(0, -0.8f, -2);
+        Moteur.Frame();
+        Assert.Equal(YseldaAI.FSMYseldaState.SLASH, y.yseldaState);
+        Moteur.Evenement(y.gameObject, "ActiveSlashEmpty");
+        Assert.True(y.slashEmpty.activeSelf);
+        Moteur.Evenement(n.playerArms.gameObject, "MakeDamage");
+        Assert.False(y.slashEmpty.activeSelf);
+        y.attackRate = 100f;
         Assert.Equal(YseldaAI.FSMYseldaState.TPGOLEM, y.yseldaState);
         Moteur.Evenement(y.gameObject, "MoveNextWayPoint");
         Moteur.Attendre(0.3f);

@@ -142,7 +142,7 @@ public class EffetsTests
         camera.pointLeft = Objet("PointLeft", new Vector3(-5, 0, 0));
         camera.pointRight = Objet("PointRight", new Vector3(5, 0, 0));
         TranslateGameObject projectile = new GameObject("Projectile").AddComponent<TranslateGameObject>();
-        projectile.forwardSpeed = 0.1f;
+        projectile.forwardSpeed = 5f;
         DestroyAfterSeconds ephemere = new GameObject("Ephemere").AddComponent<DestroyAfterSeconds>();
         ephemere.destroyDelay = 2f;
         Moteur.Frame(0.02f);
@@ -162,7 +162,7 @@ public class EffetsTests
         Moteur.Relacher(KeyCode.A);
         Assert.Equal(-1f, camera.transform.position.x, 3);
         Assert.Equal(90f * Moteur.Temps, rotation.transform.eulerAngles.y, 2);
-        Assert.Equal(1.1f, projectile.transform.position.z, 4);
+        Assert.Equal(5.1f, projectile.transform.position.z, 4);
         Moteur.Attendre(1.2f);
         Assert.True(camera.transform.position == Vector3.zero);
         Assert.True(camera.cameraIsReset);

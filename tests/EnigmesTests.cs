@@ -709,6 +709,21 @@ public class EnigmesTests
     }
 
     [Fact]
+    public void J36_le_temps_ecoule_fait_echouer_le_gaz_pour_de_bon()
+    {
+        Niveau n = Construire();
+        Level7BisManager niveauGaz = NiveauGaz(n);
+        niveauGaz.missionTimer = 1f;
+        n.Demarrer();
+
+        Moteur.Attendre(1.5f);
+        Assert.True(niveauGaz.missionTerminer && niveauGaz.imageEchecMission.activeSelf);
+        niveauGaz.countValveFermer = 4;
+        Moteur.Frame();
+        Assert.False(niveauGaz.missionReussi || niveauGaz.imageSuccesMission.activeSelf);
+    }
+
+    [Fact]
     public void J27_le_grimoire_brule_avec_la_torche_allumee()
     {
         Niveau n = Construire();

@@ -212,6 +212,53 @@ public class EnnemisTests
     }
 
     [Fact]
+    public void J30_les_mages_vus_de_loin_approchent_et_l_elite_revenue_en_ronde_se_laisse_toucher()
+    {
+        Niveau n = Niveau.Construire();
+        EnemyMageAI mage = (EnemyMageAI)Ennemi(typeof(EnemyMageAI), new Vector3(12, 0, 0), 270);
+        mage.viewDistance = 15f;
+        mage.wayPointsPatrol.Add(mage.gameObject);
+        EnemyFemalMage mage2 = (EnemyFemalMage)Ennemi(typeof(EnemyFemalMage), new Vector3(-12, 0, 0), 90);
+        mage2.viewDistance = 15f;
+        mage2.wayPointsPatrol.Add(mage2.gameObject);
+        EliteAI elite = (EliteAI)Ennemi(typeof(EliteAI), new Vector3(0, 0, 6), 180);
+        elite.wayPointsPatrol.Add(elite.gameObject);
+        elite.basePatrolState = true;
+        elite.attackRate = 100f;
+        n.Demarrer();
+
+        Jusqua(() => Distance(mage, n) < 10f && Distance(mage2, n) < 10f, 2f);
+        Assert.False(elite.vulnerable);
+        n.gameManager.portailAmeActif = true;
+        while (!n.playerStats.playerDead) n.playerStats.TakeDamage();
+        Moteur.Frame();
+        Moteur.Frame();
+        Assert.Equal(EliteAI.FSMEliteState.PATROL, elite.eliteState);
+        n.gameManager.panelDeath.transform.GetChild(0).GetChild(1).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+        elite.TakeDamage();
+        Assert.Equal(1, elite.health);
+    }
+
+    [Fact]
+    public void J34_octarion_passe_ses_points_de_ronde_et_frappe_en_combo()
+    {
+        Niveau n = Niveau.Construire();
+        OctarionAI o = (OctarionAI)Ennemi(typeof(OctarionAI), new Vector3(0, 0, 12));
+        o.damageTriggerGauche = o.damageTriggerDroit;
+        o.wayPointsPatrol.Add(Niveau.Objet("WP1", new Vector3(4, 0, 12)));
+        o.wayPointsPatrol.Add(Niveau.Objet("WP2", new Vector3(-4, 0, 12)));
+        o.attackRate = 100f;
+        n.Demarrer();
+        o._playerTarget = n.playerStats;
+
+        o.octarionState = OctarionAI.FSMOctarionState.CHASE;
+        Jusqua(() => o.curentWaypointIndex == 1, 3f);
+        o.attackType = 1;
+        o.octarionState = OctarionAI.FSMOctarionState.ATTACK;
+        Jusqua(() => o.octarionState == OctarionAI.FSMOctarionState.ATTACKCOMBO, 6f);
+    }
+
+    [Fact]
     public void J30_l_elite_add_court_se_garde_frappe_et_meurt()
     {
         using (Arme(2))

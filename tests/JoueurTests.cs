@@ -232,6 +232,18 @@ public class JoueurTests
     }
 
     [Fact]
+    public void J6_une_flamme_de_vie_au_dela_du_hud_les_allume_toutes()
+    {
+        using (new Sauvegarde(d => d.SL_maxHealthPoint = 10))
+        {
+            Niveau n = Niveau.Construire().Demarrer();
+            n.flammeDeVie.GetComponent<InteractionFlammeDeVie>().Interaction();
+            Assert.Equal(11, n.playerStats.healthPoint);
+            Assert.True(n.playerStats.healthFlammeUI[9].activeSelf);
+        }
+    }
+
+    [Fact]
     public void J7_le_regard_montre_l_objet_et_f_interagit()
     {
         Niveau n = Niveau.Construire();
@@ -538,11 +550,16 @@ public class JoueurTests
             PlayerArms arms = n.playerArms;
 
             Moteur.Taper(KeyCode.Space);
-            GameObject zone = Niveau.Objet("ZoneRalentie", n.joueur.transform.position);
-            Niveau.Boite(zone, Vector3.one, true);
-            zone.AddComponent<TriggerRalentirPlayer>();
-            Moteur.Attendre(3.1f);
-            Assert.Equal(2f, n.fpsController.moveSpeed);
+            foreach (bool sortDeDiscretion in new[] { false, true })
+            {
+                GameObject zone = Niveau.Objet("ZoneRalentie", n.joueur.transform.position);
+                Niveau.Boite(zone, Vector3.one, true);
+                zone.AddComponent<TriggerRalentirPlayer>();
+                Moteur.Frame();
+                if (sortDeDiscretion) Moteur.Taper(KeyCode.Space);
+                Moteur.Attendre(3.1f);
+                Assert.Equal(sortDeDiscretion ? 3.5f : 2f, n.fpsController.moveSpeed);
+            }
 
             potions[0].Interaction();
             parchemins[0].Interaction();

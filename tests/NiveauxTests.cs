@@ -323,7 +323,7 @@ public class NiveauxTests
         GameObject m = ev.minotaure = Niveau.Objet("Minotaure", new Vector3(-6, 1, 10));
         MinotaureAI minotaure = Ennemi<MinotaureAI>(m, "NPC");
         minotaure._porteGeole = porte;
-        minotaure.pointSortie = Niveau.Objet("PointSortie", new Vector3(-6, 1, 4));
+        minotaure.pointSortie = Niveau.Objet("PointSortie", new Vector3(-6, 0, 4));
         minotaure.pointSortieFinal = Niveau.Objet("PointSortieFinal", new Vector3(-20, 1, 4));
         minotaure.corpsGregor = Niveau.Objet("CorpsGregor", new Vector3(-8, 1, 4));
 

@@ -95,6 +95,7 @@ public class PiegesTests
         Vector3 avant = n.joueur.transform.position;
         Moteur.Frame();
         Assert.NotEqual(avant, n.joueur.transform.position);
+        Assert.True(n.joueur.GetComponent<Rigidbody>().velocity.z < 0f);
 
         Moteur.Attendre(2f);
         Assert.False(n.fpsController.immobiliser);
@@ -431,13 +432,17 @@ public class PiegesTests
         Assert.False(epreuve.imageEchecMission.activeSelf);
         Moteur.Attendre(0.5f);
         Assert.True(herse.ouvert);
+        n.playerStats.TakeDamage();
+        Moteur.Frame();
+        Assert.False(epreuve.imageEchecMission.activeSelf);
+        Assert.True(herse.ouvert);
 
         Placer(n.joueur, new Vector3(1.5f, 1, 12));
-        Assert.Equal(2, epreuve.playerHealthDebut);
+        Assert.Equal(1, epreuve.playerHealthDebut);
         Placer(n.joueur, new Vector3(1.5f, 1, 20));
         Assert.True(epreuve.missionReussie);
         Assert.True(epreuve.imageSuccesMission.activeSelf);
         Assert.False(zone.GetComponent<BoxCollider>().enabled);
-        Assert.Equal(2, n.playerStats.healthPoint);
+        Assert.Equal(1, n.playerStats.healthPoint);
     }
 }

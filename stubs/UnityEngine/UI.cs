@@ -10,6 +10,7 @@ namespace UnityEngine.Events
     {
         private readonly List<UnityAction> ecouteurs = new List<UnityAction>();
         public void AddListener(UnityAction a) { ecouteurs.Add(a); }
+        public void RemoveAllListeners() { ecouteurs.Clear(); }
         public void Invoke() { foreach (UnityAction a in ecouteurs.ToArray()) a(); }
     }
 
@@ -17,6 +18,7 @@ namespace UnityEngine.Events
     {
         private readonly List<UnityAction<T0>> ecouteurs = new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> a) { ecouteurs.Add(a); }
+        public void RemoveAllListeners() { ecouteurs.Clear(); }
         public void Invoke(T0 arg0) { foreach (UnityAction<T0> a in ecouteurs.ToArray()) a(arg0); }
     }
 }
