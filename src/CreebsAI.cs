@@ -253,7 +253,7 @@ public class CreebsAI : EnemyClasse
         {
             playerToucher = false;
             this.damageTrigger.enabled = false;
-            _playerTarget.GetComponent<PlayerStats>().TakeDamage();
+            _playerTarget.TakeDamage();
         }
     }
 

@@ -44,7 +44,7 @@ public class EliteAI : EnemyClasse
         // Start fails if no object tagged "Player" with a PlayerStats component exists, or if no
         // object named "DialoguePanel" is in the scene.
         _playerTarget = GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerStats>();
-        dialogueText = GameObject.Find("DialoguePanel").gameObject.GetComponent<TMP_Text>();
+        dialogueText = GameObject.Find("DialoguePanel").GetComponent<TMP_Text>();
         audioComponent = GetComponent<AudioSource>();
         agent = gameObject.GetComponent<NavMeshAgent>();
         anim = GetComponent<Animator>();

@@ -31,7 +31,7 @@ public class InteractionGrimmoire : InteractionClasse
 		// si la torche est allumer et en bonne selection
 		if (arms.torcheAllumer&&arms.torcheSelectionner)
 		{
-			GameObject.FindGameObjectWithTag("MainCamera").transform.GetChild(0).GetComponent<PlayerArms>().AllumerBrasero();
+			arms.AllumerBrasero();
 			// Started by name, so the coroutine's name string must match the method name.
 			StartCoroutine("AllumerDelay");
 		}

@@ -29,7 +29,7 @@ public class InteractionPorteEpeeBoss : InteractionClasse
         base.Interaction();
         
         // Looked up again on each interaction, which overrides any values set in the Inspector.
-        _playerArms = GameObject.Find("PlayerArms").gameObject.GetComponent<PlayerArms>();
+        _playerArms = GameObject.Find("PlayerArms").GetComponent<PlayerArms>();
         _fpsController = GameObject.FindGameObjectWithTag("Player").GetComponent<FPScontroller>();
         
         // Index 2 in indexArmePosseder is the secret sword.

@@ -41,7 +41,7 @@ public class InteractionSupportTablettes : InteractionClasse
         objectName = LocalizationManager.instance.GetLocalizedValue(keyName);
         // Found by name across the scene, not under the Canvas like the other locks; a panel
         // missing there makes this lookup fail.
-        dialogueText = GameObject.Find("DialoguePanel").gameObject.GetComponent<TMP_Text>();
+        dialogueText = GameObject.Find("DialoguePanel").GetComponent<TMP_Text>();
 
     }
 

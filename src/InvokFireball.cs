@@ -28,6 +28,6 @@ public class InvokFireball : MonoBehaviour
 
         // Impulse of 600 along this object's forward direction, using the rigidbody's default
         // force mode.
-        projectile.GetComponent<Rigidbody>().AddForce(transform.forward * 600); 
+        rb.AddForce(transform.forward * 600); 
     }
 }

@@ -224,9 +224,9 @@ public class Level10Manager : MonoBehaviour
 
         yield return new WaitForSeconds(10);
 
-        mage1.gameObject.SetActive(true);
-        mage2.gameObject.SetActive(true);
-        mage3.gameObject.SetActive(true);
+        mage1.SetActive(true);
+        mage2.SetActive(true);
+        mage3.SetActive(true);
 
         yield return new WaitForSeconds(2);
         _yseldaAI2.yseldaState = YseldaAI.FSMYseldaState.TP;
@@ -249,9 +249,9 @@ public class Level10Manager : MonoBehaviour
 
         yield return new WaitForSeconds(10);
 
-        elite1.gameObject.SetActive(true);
-        elite2.gameObject.SetActive(true);
-        elite3.gameObject.SetActive(true);
+        elite1.SetActive(true);
+        elite2.SetActive(true);
+        elite3.SetActive(true);
 
         yield return new WaitForSeconds(2);
         _yseldaAI3.yseldaState = YseldaAI.FSMYseldaState.TP;

@@ -75,7 +75,7 @@ public class Level5Manager : MonoBehaviour
                 Phase1Terminer();
                 _octarion2.gameObject.SetActive(true);
                 // The phase 2 boss gets its target on activation because it starts inactive.
-                _octarion2.GetComponent<OctarionAI>()._playerTarget = _playerStats;
+                _octarion2._playerTarget = _playerStats;
                 Phase1EnCours = false;
             }
             if (_playerStats.playerDead)

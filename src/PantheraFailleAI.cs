@@ -124,7 +124,7 @@ public class PantheraFailleAI : EnemyClasse
         Rigidbody rb = fireball.GetComponent<Rigidbody>();
         // The force scales with the raw distance vector, so a farther player gets a faster
         // fireball.
-        rb.GetComponent<Rigidbody>().AddForce(direction * 60);
+        rb.AddForce(direction * 60);
     }
 
     public void MegaBall()

@@ -30,14 +30,14 @@ public class PiegeSpawnCreebs : MonoBehaviour
         yield return new WaitForSeconds(1f);
         InstanciateCreeb();
         yield return new WaitForSeconds(2f);
-        grilleRB.GetComponent<Rigidbody>().isKinematic = true;
+        grilleRB.isKinematic = true;
         InstanciateCreeb();
         yield return new WaitForSeconds(2f);
         InstanciateCreeb();
     }
     void InstanciateCreeb()
     {
-        GameObject clone = Instantiate(creebPrefab, spawner.transform.position, Quaternion.identity);
+        GameObject clone = Instantiate(creebPrefab, spawner.position, Quaternion.identity);
         CreebsAI _creebAI = clone.GetComponent<CreebsAI>();
         _creebAI._playerTarget = _playerTarget;
         // Clones start directly in CHASE with their target set, skipping detection.
@@ -49,7 +49,7 @@ public class PiegeSpawnCreebs : MonoBehaviour
     {
         if (other.CompareTag("Player"))
         {
-            grilleRB.GetComponent<Rigidbody>().isKinematic = false;
+            grilleRB.isKinematic = false;
             StartCoroutine(ActivateCreebs());
             // Turned off so the spawn sequence can only start once.
             GetComponent<BoxCollider>().enabled = false;

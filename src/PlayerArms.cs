@@ -265,9 +265,9 @@ public class PlayerArms : MonoBehaviour
         // index must be below weaponMainDroite.Length.
         if (indexArmePosseder != 0)
         {
-            weaponMainDroite[1].gameObject.SetActive(false);
-            weaponMainDroite[indexArmePosseder].gameObject.SetActive(true);
-            armeBC = weaponMainDroite[indexArmePosseder].gameObject.GetComponent<BoxCollider>();
+            weaponMainDroite[1].SetActive(false);
+            weaponMainDroite[indexArmePosseder].SetActive(true);
+            armeBC = weaponMainDroite[indexArmePosseder].GetComponent<BoxCollider>();
             armePosseder = true;
         }
         else

@@ -58,8 +58,8 @@ public class SpectreAI : EnemyClasse
     {
         /*********SET GAMEOBJECT COMPONENTS*********/ 
         _playerTarget = GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerStats>();
-        _playerArms = GameObject.Find("PlayerArms").gameObject.GetComponent<PlayerArms>();
-        dialogueText = GameObject.Find("DialoguePanel").gameObject.GetComponent<TMP_Text>();
+        _playerArms = GameObject.Find("PlayerArms").GetComponent<PlayerArms>();
+        dialogueText = GameObject.Find("DialoguePanel").GetComponent<TMP_Text>();
         audioComponent = GetComponent<AudioSource>();
         particuleSystem = GetComponent<ParticleSystem>();
         agent = gameObject.GetComponent<NavMeshAgent>();
