@@ -34,8 +34,6 @@ public class CollisionAddForce : MonoBehaviour
 
             StartCoroutine(PlayerFPS());
 
-            var direction = c.transform.position - transform.position;
-            direction = -direction.normalized;
             // Deals damage only on the first player contact. Later hits only repeat the freeze.
             if(!degatsinfliger)
             {

@@ -288,8 +288,7 @@ public class EliteAI : EnemyClasse
     private void RecalculeAttackTimeRate()
     {
         // The next pause between swings is between 2.5 and 3.5 seconds.
-        float newRate = UnityEngine.Random.Range(2.5f, 3.5f);
-        attackRate = newRate;
+        attackRate = UnityEngine.Random.Range(2.5f, 3.5f);
     }
 
     private void StaticPosition()

@@ -135,8 +135,7 @@ public class EliteAdd : EnemyClasse
     {
 
         // Each attack waits a random 2.5 to 3.5 seconds before the next one is allowed.
-        float newAttackInteral = Random.Range(2.5f, 3.5f);
-        attackRate = newAttackInteral;
+        attackRate = Random.Range(2.5f, 3.5f);
     }
 
     public void Chase()

@@ -259,7 +259,7 @@ public class EnemyArmureVideAI2 : EnemyClasse
         // Runs once per death because the object is disabled, but a second call would count the
         // armour twice.
         _level5Manager.armureDetruite += 1;
-        GameObject bullet = Instantiate(armureMorceauxPrefab, gameObject.transform.position, Quaternion.identity);
+        Instantiate(armureMorceauxPrefab, gameObject.transform.position, Quaternion.identity);
     }
 
     #endregion

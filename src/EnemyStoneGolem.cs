@@ -314,7 +314,7 @@ public class EnemyStoneGolem : EnemyClasse
 		gameObject.SetActive(false);
         isAlive = false;
 
-        GameObject spirale = Instantiate(golemMorceauxPrefab, gameObject.transform.position, Quaternion.identity);
+        Instantiate(golemMorceauxPrefab, gameObject.transform.position, Quaternion.identity);
     }
 
     public override void TakeDamage()

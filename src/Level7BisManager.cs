@@ -38,8 +38,7 @@ public class Level7BisManager : MonoBehaviour
         textMission.text = LocalizationManager.instance.GetLocalizedValue(keyMissionObjectif);
         // Spreads the mission time over the player's max health, so steady damage drains it about
         // when the timer runs out, e.g. 120 s over 10 points gives a hit every 12 s.
-        float time = missionTimer / _playerData.SL_maxHealthPoint;
-        timeWaitDamage = time;
+        timeWaitDamage = missionTimer / _playerData.SL_maxHealthPoint;
     }
 
     // Update is called once per frame

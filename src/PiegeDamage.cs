@@ -41,8 +41,7 @@ public class PiegeDamage : MonoBehaviour
                 piegeActif = false;
                 // Switched off so the Rigidbody push below can move the player.
                 c.gameObject.GetComponent<CharacterController>().enabled = false;
-                var player = c.transform;
-                Vector3 vectorForce = (player.transform.position - transform.position);
+                Vector3 vectorForce = (c.transform.position - transform.position);
                 // Unit length, so the push strength equals force.
                 vectorForce = vectorForce.normalized;
                 c.gameObject.GetComponent<Rigidbody>().AddForce(vectorForce * force);

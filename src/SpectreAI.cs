@@ -338,7 +338,7 @@ public class SpectreAI : EnemyClasse
     /***Util stuffs***/
     public void Death()
     {
-        GameObject spectreFXdeath = Instantiate(SpectreFXdeathPrefab, transform.position, Quaternion.identity);
+        Instantiate(SpectreFXdeathPrefab, transform.position, Quaternion.identity);
 
         // Tells the spawner to spawn a replacement before this object is destroyed.
         spawner.spawnInProgress = true;
@@ -385,7 +385,7 @@ public class SpectreAI : EnemyClasse
                         state = FSMState.DEATH;
                         // The death effect is also made by Death in the next FSM frame, so this
                         // path spawns it twice.
-                        GameObject spectreFXdeath = Instantiate(SpectreFXdeathPrefab, transform.position, Quaternion.identity);
+                        Instantiate(SpectreFXdeathPrefab, transform.position, Quaternion.identity);
                         particuleSystem.Stop();
                     }
                     else
@@ -399,7 +399,7 @@ public class SpectreAI : EnemyClasse
                     if (health <= 0)
                     {
                      state = FSMState.DEATH;
-                     GameObject spectreFXdeath = Instantiate(SpectreFXdeathPrefab, transform.position, Quaternion.identity);
+                     Instantiate(SpectreFXdeathPrefab, transform.position, Quaternion.identity);
                         particuleSystem.Stop();
                 }
                 else

@@ -308,11 +308,11 @@ public class YseldaAI : EnemyClasse
     public void InstanciateEffect()
     {
         audioComponent.PlayOneShot(sounds[1]);
-        GameObject psteleport = Instantiate(PSteleportPrefab, transform.position, Quaternion.identity);
+        Instantiate(PSteleportPrefab, transform.position, Quaternion.identity);
         if (damageSubits)
         {
             damageSubits = false;
-            GameObject iceZone = Instantiate(iceAreaPrefab, transform.position, Quaternion.identity);
+            Instantiate(iceAreaPrefab, transform.position, Quaternion.identity);
         }
     }
 
@@ -427,7 +427,7 @@ public class YseldaAI : EnemyClasse
 
     public void TeleportEffect()
     {
-        GameObject psteleport = Instantiate(PSteleportPrefab, transform.position, Quaternion.identity);
+        Instantiate(PSteleportPrefab, transform.position, Quaternion.identity);
         // Played at a point because the boss and its source are destroyed right after.
         AudioSource.PlayClipAtPoint(sounds[1], transform.position);
     }

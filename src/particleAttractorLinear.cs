@@ -14,12 +14,6 @@ public class particleAttractorLinear : MonoBehaviour {
     {
 
         ps = GetComponent<ParticleSystem>();
-        
-        var selfTransform = GetComponent<Transform>();
-        if (!selfTransform)
-        {
-            GetComponent<Transform>();
-        }
 
     }
 

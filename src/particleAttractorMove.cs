@@ -15,12 +15,6 @@ public class particleAttractorMove : MonoBehaviour {
 
         ps = GetComponent<ParticleSystem>();
 
-        var selfTransform = GetComponent<Transform>();
-        if (!selfTransform)
-        {
-            GetComponent<Transform>();
-        }
-
     }
 
     void Update()

@@ -14,12 +14,6 @@ public class particleAttractorSelf : MonoBehaviour {
 
         ps = GetComponent<ParticleSystem>();
 
-        var selfTransform = GetComponent<Transform>();
-        if (!selfTransform)
-        {
-            GetComponent<Transform>();
-        }
-
     }
 
     void Update()

@@ -15,12 +15,6 @@ public class particleAttractorSpherical : MonoBehaviour {
 
         ps = GetComponent<ParticleSystem>();
 
-        var selfTransform = GetComponent<Transform>();
-        if (!selfTransform)
-        {
-            GetComponent<Transform>();
-        }
-
     }
 
     void Update()
