@@ -37,7 +37,7 @@ public class CameraCineFinal : MonoBehaviour
     {
         dialogueText.color = new Color(1, .5f, 0);
         dialogueText.CrossFadeAlpha(1, 0, false);
-        dialogueText.text = LocalizationManager.instance.GetLocalizedValue(keyTalk[0]); ;
+        dialogueText.text = LocalizationManager.instance.GetLocalizedValue(keyTalk[0]);
         dialogueText.CrossFadeAlpha(.5f, 10, false);
         yield return new WaitForSeconds(dialTimeFade);
 

@@ -188,8 +188,7 @@ public class GameManager : MonoBehaviour
     public void DisplayDeathPanel(bool rezActif)
     {
         Cursor.visible = true;
-            Cursor.lockState = CursorLockMode.None;
-            Cursor.lockState = CursorLockMode.Confined;
+        Cursor.lockState = CursorLockMode.Confined;
 
         if (rezActif == true)
         {

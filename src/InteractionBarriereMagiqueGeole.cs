@@ -28,7 +28,6 @@ public class InteractionBarriereMagiqueGeole : InteractionClasse
         _level7Manager = GameObject.FindGameObjectWithTag("GameManager").GetComponent<Level7Manager>();
         textToucheDinteraction = LocalizationManager.instance.GetLocalizedValue(keyInteraction);
         objectName = LocalizationManager.instance.GetLocalizedValue(keyName);
-        pillierRune.GetComponent<Renderer>();
         audioComponent = GetComponent<AudioSource>();
     }
 

@@ -33,8 +33,6 @@ public class InteractionSocleCristalBarriere : InteractionClasse
         // this lookup fail at start.
         dialogueText = GameObject.FindGameObjectWithTag("Canvas").transform.Find("DialoguePanel").GetComponent<TMP_Text>();
 
-        pillierRune.GetComponent<Renderer>();
-
         // Cached once because CristalActivation plays it.
         audioComponent = GetComponent<AudioSource>();
     }
