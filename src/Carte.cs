@@ -35,8 +35,7 @@ public class Carte : MonoBehaviour
             itemsCarteBonus.SetActive(true);
         }
 
-        // The panel is hidden only after its children are looked up, because Transform.Find does
-        // not return inactive objects.
+        // The map panel starts hidden.
         cartePanel.SetActive(false);
     }
 

@@ -172,8 +172,7 @@ public class CreebsAI : EnemyClasse
         {
             anim.SetInteger("Transition", 1);
             agent.speed = patrolSpeed;
-            // Between 0.1 and 0.2 neither branch runs. At 0.1 or closer the index advances, and it
-            // wraps to 0 after the last waypoint.
+            // Under 0.1 units the index advances, and it wraps to 0 after the last waypoint.
             if (Vector3.Distance(transform.position, wayPointsPatrol[curentWaypointIndex].transform.position) >= 0.1)
             {
                 agent.SetDestination(wayPointsPatrol[curentWaypointIndex].transform.position);

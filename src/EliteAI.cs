@@ -311,8 +311,8 @@ public class EliteAI : EnemyClasse
             agent.speed = patrolSpeed;
             vulnerable = true;
 
-            // Between 0.1 and 0.2 units the first test fails and the second passes, so the index
-            // moves on; wayPointsPatrol must hold at least one point.
+            // The index moves on only once the guard is under 0.1 units; wayPointsPatrol must hold
+            // at least one point.
             if (Vector3.Distance(transform.position, wayPointsPatrol[curentWaypointIndex].transform.position) >= 0.1f)
             {
                 

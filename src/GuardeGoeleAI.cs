@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Goal guard that walks its waypoints and plays one of two idle animations at each stop.
+/// Jail guard that walks its waypoints and plays one of two idle animations at each stop.
 /// </summary>
 public class GuardeGoeleAI : EnemyClasse
 {

@@ -62,7 +62,7 @@ public class InteractionSupportTablettes : InteractionClasse
         {
             if (Inventory.instance.itemsListe.Contains(itemSOrequi1))
             {
-                // One sound plays for each tablet placed, so several can play at once.
+                // The sound plays again for each tablet placed; each Play restarts it on the same source.
                 GetComponent<AudioSource>().Play();
                 objet1Aspawn.SetActive(true);
                 Inventory.instance.itemsListe.Remove(itemSOrequi1);

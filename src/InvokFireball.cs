@@ -26,8 +26,8 @@ public class InvokFireball : MonoBehaviour
         projectile.transform.position = transform.position;
         Rigidbody rb = projectile.GetComponent<Rigidbody>();
 
-        // Impulse of 600 along this object's forward direction, using the rigidbody's default
-        // force mode.
+        // A force of 600 along this object's forward direction, in the rigidbody's default force
+        // mode.
         rb.AddForce(transform.forward * 600); 
     }
 }

@@ -115,7 +115,7 @@ public class Level5Manager : MonoBehaviour
     }
     #endregion
 
-    #region Level 2
+    #region Octarion Event
     public void LaunchBossEvent()
     {
         intro1Passer = true;

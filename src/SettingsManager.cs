@@ -30,8 +30,8 @@ public class SettingsManager : MonoBehaviour
         
     }
     /// <summary>
-    /// Listeners are added on every enable and never removed, so each reopening of the panel adds
-    /// another call per change.
+    /// Listeners are replaced on every enable, so each change makes one call however often the
+    /// panel is reopened.
     /// </summary>
     private void OnEnable()
     {

@@ -257,8 +257,8 @@ public class SpectreAI : EnemyClasse
         anim.Play("Spectre_walk");
         agent.speed = chaseSpeed;
 
-        // Below 2.5 units the destination stops updating; it switches to ENGARDE under 3, so
-        // between 2.5 and 3 both apply in order.
+        // Below 2.5 units the destination stops updating and it switches to ENGARDE (the under 3
+        // test always holds there).
         if (Vector3.Distance(transform.position, _playerTarget.transform.position) >= 2.5f)
         {
             agent.SetDestination(_playerTarget.transform.position);
@@ -286,7 +286,7 @@ public class SpectreAI : EnemyClasse
         Vector3 lookAt = new Vector3(_playerTarget.transform.position.x, transform.position.y, _playerTarget.transform.position.z);
         transform.LookAt(lookAt);
 
-        // Returns to CHASE at 3.1, slightly above the 3 unit entry distance, so it does not switch
+        // Returns to CHASE at 3.1, above the 2.5 at which it went on guard, so it does not switch
         // back and forth at the edge.
         if (Vector3.Distance(transform.position, _playerTarget.transform.position) >= 3.1f)
         {

@@ -28,8 +28,7 @@ public class TriggerPiegeLev6SalleFeu : MonoBehaviour
             pillierFeu5.SetActive(true);
             pillierFeu6.SetActive(true);
             ringFireBall1.SetActive(true);
-            // Each ring is activated before StartInvok, so its repeating calls start on an active
-            // object.
+            // Each ring is shown, then StartInvok restarts its 2 second wait before the first shot.
             ringFireBall1.GetComponent<RingFireInvokRepeating>().StartInvok();
             ringFireBall2.SetActive(true);
             ringFireBall2.GetComponent<RingFireInvokRepeating>().StartInvok();
@@ -49,8 +48,8 @@ public class TriggerPiegeLev6SalleFeu : MonoBehaviour
             pillierFeu4.SetActive(false);
             pillierFeu5.SetActive(false);
             pillierFeu6.SetActive(false);
-            // The repeating calls are cancelled before the ring is hidden, so they do not continue
-            // when it is shown again.
+            // Hiding the ring stops its Update and so its shots; it schedules no Invoke, so
+            // CancelInvoke has nothing to cancel.
             ringFireBall1.GetComponent<RingFireInvokRepeating>().CancelInvoke();
             ringFireBall1.SetActive(false);
             ringFireBall2.GetComponent<RingFireInvokRepeating>().CancelInvoke();
