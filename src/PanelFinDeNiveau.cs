@@ -15,9 +15,7 @@ public class PanelFinDeNiveau : MonoBehaviour
     {
         PlayerData _playerData = GameObject.Find("LocalizationManager").GetComponent<PlayerData>();
         _playerData.clearedLevels[indexClearedLevel] = true;
-        GameObject.FindGameObjectWithTag("Player").GetComponentInChildren<PlayerArms>().EnvoiDesDonneeAsave();
-        GameObject.FindGameObjectWithTag("Player").GetComponent<SaveAndLoadSystem>().Save();
-        SceneManager.LoadScene(nextLevel);
+        SauvegarderEtCharger();
     }
 
     // boutonSaveLevelBis
@@ -25,6 +23,11 @@ public class PanelFinDeNiveau : MonoBehaviour
     {
         PlayerData _playerData = GameObject.Find("LocalizationManager").GetComponent<PlayerData>();
         _playerData.SL_niveauBisTerminer[indexClearedLevel] = true;
+        SauvegarderEtCharger();
+    }
+
+    void SauvegarderEtCharger()
+    {
         GameObject.FindGameObjectWithTag("Player").GetComponentInChildren<PlayerArms>().EnvoiDesDonneeAsave();
         GameObject.FindGameObjectWithTag("Player").GetComponent<SaveAndLoadSystem>().Save();
         SceneManager.LoadScene(nextLevel);
